@@ -1,0 +1,169 @@
+using System;
+using System.Data;
+using System.Collections.Generic;
+using Pub_Class;
+using DBUtility;
+
+namespace DAL
+{
+   /// <summary>
+   /// Data access for one reward/penalty bill: ShowBill fills omodel with the header and DetailColl
+   /// with the detail lines, and CheckBill stamps the checker.
+   /// </summary>
+   public class ClsPay_RewardPunishBill:ClsXt_BaseBill
+    {
+       public Model.ClsPay_RewardPunishBillMain  omodel = new Model.ClsPay_RewardPunishBillMain();
+       public List<Model.ClsPay_RewardPunishBillSub> DetailColl = new List<Model.ClsPay_RewardPunishBillSub>(); //详细表数据
+        
+        /// <summary>
+        /// The base class reads these keys: the header table, one detail table (the other detail
+        /// slots stay empty), the report title, and matching bill type and subtype codes.
+        /// </summary>
+        public ClsPay_RewardPunishBill()
+        {
+            MvarItemKeySub = "Pay_RewardPunishBillSub";
+            MvarItemKeySub2 = "";
+            MvarItemKeySub3 = "";
+            MvarItemKeySub4 = "";
+
+            MvarItemKey = "Pay_RewardPunishBillMain";
+            MvarReportTitle = "奖罚单";
+            BillType = "2238";
+            HBillSubType = "2238"; 
+
+        }
+
+        /// <summary>
+        /// The finalizer only drops the list reference. It does not touch omodel or the database.
+        /// </summary>
+        ~ClsPay_RewardPunishBill()
+        {
+            DetailColl = null;
+        }
+        /// <summary>
+        /// Returns false with a message when no header row matches the key. In that case omodel and
+        /// DetailColl keep whatever an earlier call loaded.
+        /// </summary>
+        public override bool ShowBill(long lngBillKey, ref string sReturn)
+        {
+            try
+            {
+                DataSet odata;
+                odata = oCn.RunProcReturn("Select * from Pay_RewardPunishBillMain Where HInterID=" + lngBillKey.ToString(), "Pay_RewardPunishBillMain");
+                if (odata.Tables[0].Rows.Count == 0)
+                { sReturn = "单据未找到！"; return false; }
+
+                // 表头单据主信息;
+                omodel.HYear = ClsPub.isLong(odata.Tables[0].Rows[0]["HYear"]);
+                omodel.HPeriod = ClsPub.isLong(odata.Tables[0].Rows[0]["HPeriod"]);
+                omodel.HBillType = ClsPub.isStrNull(odata.Tables[0].Rows[0]["HBillType"]);
+                omodel.HBillSubType = ClsPub.isStrNull(odata.Tables[0].Rows[0]["HBillSubType"]);
+                omodel.HInterID = ClsPub.isLong(odata.Tables[0].Rows[0]["HInterID"]);
+                omodel.HDate = ClsPub.isDate(odata.Tables[0].Rows[0]["HDate"]);
+                // Fields read through ToString().Trim() come back as an empty string for a
+                // database NULL, because DBNull.ToString() returns an empty string.
+                omodel.HBillNo = odata.Tables[0].Rows[0]["HBillNo"].ToString().Trim();
+                omodel.HBillStatus = ClsPub.isInt(odata.Tables[0].Rows[0]["HBillStatus"]);
+                omodel.HCheckItemNowID = ClsPub.isLong(odata.Tables[0].Rows[0]["HCheckItemNowID"]);
+                omodel.HCheckItemNextID = ClsPub.isLong(odata.Tables[0].Rows[0]["HCheckItemNextID"]);
+                omodel.HCheckFlowID = ClsPub.isLong(odata.Tables[0].Rows[0]["HCheckFlowID"]);
+                omodel.HRemark = odata.Tables[0].Rows[0]["HRemark"].ToString().Trim();
+                omodel.HBackDate = odata.Tables[0].Rows[0]["HBackDate"].ToString().Trim();
+                omodel.HBacker = odata.Tables[0].Rows[0]["HBacker"].ToString().Trim();
+                omodel.HCheckDate = odata.Tables[0].Rows[0]["HCheckDate"].ToString().Trim();
+                omodel.HChecker = odata.Tables[0].Rows[0]["HChecker"].ToString().Trim();
+                omodel.HMaker = odata.Tables[0].Rows[0]["HMaker"].ToString().Trim();
+                omodel.HMakeDate = odata.Tables[0].Rows[0]["HMakeDate"].ToString().Trim();
+                omodel.HUpDateDate = odata.Tables[0].Rows[0]["HUpDateDate"].ToString().Trim();
+                omodel.HUpDater = odata.Tables[0].Rows[0]["HUpDater"].ToString().Trim();
+                omodel.HCloseDate = odata.Tables[0].Rows[0]["HCloseDate"].ToString().Trim();
+                omodel.HCloseMan = odata.Tables[0].Rows[0]["HCloseMan"].ToString().Trim();
+                omodel.HCloseType = ClsPub.isBool(odata.Tables[0].Rows[0]["HCloseType"]);
+                omodel.HDeleteDate = odata.Tables[0].Rows[0]["HDeleteDate"].ToString().Trim();
+                omodel.HDeleteMan = odata.Tables[0].Rows[0]["HDeleteMan"].ToString().Trim();
+                omodel.HDeptID = ClsPub.isLong(odata.Tables[0].Rows[0]["HDeptID"]);
+                omodel.HGroupID = ClsPub.isLong(odata.Tables[0].Rows[0]["HGroupID"]);
+                omodel.HExplanation = ClsPub.isStrNull(odata.Tables[0].Rows[0]["HExplanation"]);
+                omodel.HInnerBillNo = ClsPub.isStrNull(odata.Tables[0].Rows[0]["HInnerBillNo"]);
+                // Unlike the other header fields, this value is cast directly to bool rather than
+                // converted through ClsPub.
+                omodel.HAutoSaveFlag = (bool)odata.Tables[0].Rows[0]["HAutoSaveFlag"];
+
+                // The detail lines are fetched by the same HInterID as the header, so every line
+                // belongs to this bill.
+                odata = oCn.RunProcReturn("Select * from Pay_RewardPunishBillSub Where HInterID=" + lngBillKey.ToString(), "Pay_RewardPunishBillSub");
+                // Clearing first means calling ShowBill again replaces the lines instead of adding
+                // to them. A bill with no detail rows leaves the list empty.
+                DetailColl.Clear();
+                for (int i = 0; i < odata.Tables[0].Rows.Count; ++i)
+                {
+                    Model.ClsPay_RewardPunishBillSub o2 = new Model.ClsPay_RewardPunishBillSub();
+                    o2.HInterID = ClsPub.isLong(odata.Tables[0].Rows[i]["HInterID"]);
+                    o2.HEntryID = ClsPub.isLong(odata.Tables[0].Rows[i]["HEntryID"]);
+                    o2.HSourceInterID = ClsPub.isLong(odata.Tables[0].Rows[i]["HSourceInterID"]);
+                    o2.HSourceEntryID = ClsPub.isLong(odata.Tables[0].Rows[i]["HSourceEntryID"]);
+                    o2.HSourceBillType = odata.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
+                    o2.HSourceBillNo = odata.Tables[0].Rows[i]["HSourceBillNo"].ToString().Trim();
+                    o2.HRelationQty =  ClsPub.isDoule(odata.Tables[0].Rows[i]["HRelationQty"]);
+                    o2.HRelationMoney = ClsPub.isDoule(odata.Tables[0].Rows[i]["HRelationMoney"]);
+                    o2.HCloseMan = ClsPub.isStrNull(odata.Tables[0].Rows[i]["HCloseMan"]);
+                    o2.HCloseType = ClsPub.isBool(odata.Tables[0].Rows[i]["HCloseType"]);
+                    o2.HEntryCloseDate = ClsPub.isDate(odata.Tables[0].Rows[i]["HEntryCloseDate"]);
+                    o2.HRemark = odata.Tables[0].Rows[i]["HRemark"].ToString().Trim();
+
+                    o2.HEmpID = ClsPub.isLong(odata.Tables[0].Rows[i]["HEmpID"]);
+                    o2.HDuSubsidyItemID = ClsPub.isLong(odata.Tables[0].Rows[i]["HDuSubsidyItemID"]);
+                    // Quantity, price and money are each read as stored. HMoney is not recomputed
+                    // from HQty and HPrice here.
+                    o2.HQty = ClsPub.isDoule(odata.Tables[0].Rows[i]["HQty"]);
+                    o2.HPrice = ClsPub.isDoule(odata.Tables[0].Rows[i]["HPrice"]);
+                    o2.HMoney = ClsPub.isDoule(odata.Tables[0].Rows[i]["HMoney"]);
+                    DetailColl.Add(o2);
+                }
+                sReturn = "显示单据成功！";
+                return true;
+            }
+            catch (Exception ex)
+            {
+                // The message is stored before rethrowing, so a caller that catches the exception
+                // still has the text in sReturn.
+                sReturn = ex.Message;
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// Writes the current user and server date as checker and check date, then runs the
+        /// employee update procedure for this bill key.
+        /// </summary>
+        public bool CheckBill(long lngBillKey, ref string sReturn)
+        {
+           try 
+	       {	        
+                 string sUserName = ClsPub.CurUserName;
+                 string sdata = ClsPub.GetServerDate(-1);
+                // Single quotes are doubled so a user name containing an apostrophe stays inside
+                // the SQL literal. A null name is written as an empty string.
+                oCn.RunProc(" Update Pay_RewardPunishBillMain set HChecker='" + (sUserName ?? "").Replace("'", "''") + "',HCheckDate='" + sdata + "' Where HInterID=" + lngBillKey.ToString());
+   
+                // This runs after the header update, so the procedure sees the bill already
+                // stamped. The two statements are sent as separate calls.
+                oCn.RunProc("exec h_p_Gy_Employee_Update " + lngBillKey.ToString());
+
+                // Returns true even when no header row matches the key, because the result of the
+                // update is not inspected.
+                sReturn = "";
+               return true ;
+	       }
+           catch (Exception ex)
+           {
+               sReturn = ex.Message;
+               throw ex; 
+           }
+
+
+        }
+
+
+    }
+}
