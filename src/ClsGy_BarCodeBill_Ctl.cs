@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using SQLHelper;
 using Model;
@@ -51,12 +52,27 @@ namespace DAL
             return string.Join(",", sArr);
         }
 
+        //条码档案字段参数，条码即代码(HNumber)
+        private Dictionary<string, object> ModelParams()
+        {
+            return new Dictionary<string, object> {
+                { "@HBarCode", oModel.HBarCode }, { "@HBarCodeType", oModel.HBarCodeType }, { "@HBatchNo", oModel.HBatchNo },
+                { "@HMaterID", oModel.HMaterID }, { "@HUnitID", oModel.HUnitID }, { "@HQty", oModel.HQty }, { "@HSupID", oModel.HSupID },
+                { "@HGroupID", oModel.HGroupID }, { "@HRemark", oModel.HRemark }, { "@HSourceBillNo", oModel.HSourceBillNo },
+                { "@HSourceBillType", oModel.HSourceBillType }, { "@HSourceInterID", oModel.HSourceInterID },
+                { "@HSourceEntryID", oModel.HSourceEntryID }, { "@HMTONo", oModel.HMTONo } };
+        }
+
         //增加记录
         public override bool AddNew()
         {
             try
             {
                 oCn.BeginTran();
+                oCn.RunProc("Insert into " + MvarItemKey + " (HNumber,HBarCode,HBarCodeType,HBatchNo,HMaterID,HUnitID,HQty,HSupID,HGroupID,HRemark," +
+                    "HSourceBillNo,HSourceBillType,HSourceInterID,HSourceEntryID,HMTONo,HStopflag) values(@HBarCode,@HBarCode,@HBarCodeType,@HBatchNo," +
+                    "@HMaterID,@HUnitID,@HQty,@HSupID,@HGroupID,@HRemark,@HSourceBillNo,@HSourceBillType,@HSourceInterID,@HSourceEntryID,@HMTONo,0)",
+                    ModelParams(), ref ClsPub.sExeReturnInfo);
 
                 // 提交事务
                 oCn.Commit();
@@ -75,6 +91,12 @@ namespace DAL
             try
             {
                 oCn.BeginTran();
+                Dictionary<string, object> oParams = ModelParams();
+                oParams.Add("@HItemID", sItemID);
+                oCn.RunProc("Update " + MvarItemKey + " set HNumber=@HBarCode,HBarCode=@HBarCode,HBarCodeType=@HBarCodeType,HBatchNo=@HBatchNo," +
+                    "HMaterID=@HMaterID,HUnitID=@HUnitID,HQty=@HQty,HSupID=@HSupID,HGroupID=@HGroupID,HRemark=@HRemark,HSourceBillNo=@HSourceBillNo," +
+                    "HSourceBillType=@HSourceBillType,HSourceInterID=@HSourceInterID,HSourceEntryID=@HSourceEntryID,HMTONo=@HMTONo where HItemID=@HItemID",
+                    oParams, ref ClsPub.sExeReturnInfo);
 
                 oCn.Commit();
                 return true;

@@ -151,9 +151,7 @@ namespace DAL
                 foreach (ClsGy_StdWorkTimes_Model omodelEntry in DetailColl)
                 {
 
-                    // string.Format receives text that is already complete with no placeholders. A
-                    // brace in the text would make it throw.
-                    string sqlU1 = string.Format("Update Gy_StdWorkTimes set HMaterID="
+                    string sqlU1 = "Update Gy_StdWorkTimes set HMaterID="
                       + omodelEntry.HMaterID.ToString()
                       + ",HProcID=" + omodelEntry.HProcID.ToString()
                        + ",HStdWorkTimes=" + omodelEntry.HStdWorkTimes.ToString()
@@ -162,9 +160,9 @@ namespace DAL
                         + ",HLowerlimit=" + omodelEntry.HLowerlimit.ToString()
                          + ",HMaker='" + (omodelEntry.HMaker ?? "").Replace("'", "''") + "'"
                           + ",HMakeDate='" + (omodelEntry.HMakeDate ?? "").Replace("'", "''") + "'"
-                           + ",HRemark='" + omodelEntry.HRemark.ToString().Replace("'", "''") + "'"
+                           + ",HRemark='" + (omodelEntry.HRemark ?? "").Replace("'", "''") + "'"
                              + ",HUSEORGID=" + omodelEntry.HUSEORGID.ToString()
-                         + " where HItemID=" + sItemID.ToString());
+                         + " where HItemID=" + sItemID.ToString();
                     //执行sql语句
                     oCn.RunProc(sqlU1);
                 }

@@ -212,9 +212,11 @@ namespace DAL
                 {
                     ClsGy_SupMaterial_Model omodelEntry = new ClsGy_SupMaterial_Model();
                     omodelEntry.HMaterID = ClsPub.isLong(rdsDetail.Tables[0].Rows[i]["HMaterID"]);
-                    // HUnitID is read, but HSupID, HPackTypeID, HMinQty and HBagQty are not loaded
-                    // into the model.
                     omodelEntry.HUnitID = ClsPub.isLong(rdsDetail.Tables[0].Rows[i]["HUnitID"]);
+                    omodelEntry.HSupID = ClsPub.isLong(rdsDetail.Tables[0].Rows[i]["HSupID"]);
+                    omodelEntry.HPackTypeID = ClsPub.isLong(rdsDetail.Tables[0].Rows[i]["HPackTypeID"]);
+                    omodelEntry.HMinQty = ClsPub.isDoule(rdsDetail.Tables[0].Rows[i]["HMinQty"]);
+                    omodelEntry.HBagQty = ClsPub.isDoule(rdsDetail.Tables[0].Rows[i]["HBagQty"]);
                     omodelEntry.HBeginDate = ClsPub.isDate(rdsDetail.Tables[0].Rows[i]["HBeginDate"]);
                     omodelEntry.HEndDate = ClsPub.isDate(rdsDetail.Tables[0].Rows[i]["HEndDate"]);
                     omodelEntry.HRemark = ClsPub.isStrNull(rdsDetail.Tables[0].Rows[i]["HRemark"]);
