@@ -1,0 +1,45 @@
+using System;
+using NUnit.Framework;
+
+namespace DAL.Tests
+{
+    /// <summary>
+    /// Jobs 11 and 12: lookups (job 13, the barcode's, is in BarCodeTests).
+    /// </summary>
+    public class LookupTests : DbTest
+    {
+        [Test]
+        public void FactoryDayOffIsLookedUpByIdAndNumber()
+        {
+            ClsGy_FactoryDayOff_Ctl oCtl = new ClsGy_FactoryDayOff_Ctl();
+            oCtl.oModel.HNumber = "D1";
+            oCtl.oModel.HFactoryDayOffDate = new DateTime(2024, 5, 4);
+            oCtl.oModel.HNoFactoryDayOffDate = new DateTime(2024, 5, 11);
+            oCtl.AddNew();
+            long lItemID = Convert.ToInt64(Value("select HItemID from Gy_FactoryDayOff"));
+
+            ClsGy_FactoryDayOff_View oView = new ClsGy_FactoryDayOff_View();
+            Assert.IsTrue(oView.GetInfoByID(lItemID));
+            Assert.AreEqual(new DateTime(2024, 5, 11), oView.omodel.HNoFactoryDayOffDate);
+            oView.omodel = null;
+            Assert.IsTrue(oView.GetInfoByNumber("D1"));
+            Assert.AreEqual(lItemID, oView.omodel.HItemID);
+            Assert.AreEqual(new DateTime(2024, 5, 4), oView.omodel.HFactoryDayOffDate);
+            Assert.IsFalse(oView.GetInfoByID(lItemID + 1));
+            Assert.IsFalse(oView.GetInfoByNumber("D2"));
+        }
+
+        [Test]
+        public void QCCheckProjectIsLookedUpByIdAndBillNumber()
+        {
+            Exec("insert into Gy_QCCheckProjectMain(HInterID,HBillNo,HName) values(3,'QC1','First piece'),(4,'QC2','Patrol')");
+            ClsGy_QCCheckProject_View oView = new ClsGy_QCCheckProject_View();
+            Assert.IsTrue(oView.GetInfoByID(4));
+            Assert.AreEqual("Patrol", oView.omodel.HName);
+            Assert.IsTrue(oView.GetInfoByNumber("QC1"));
+            Assert.AreEqual(3, oView.omodel.HInterID);
+            Assert.IsFalse(oView.GetInfoByID(5));
+            Assert.IsFalse(oView.GetInfoByNumber("QC'3"));
+        }
+    }
+}
