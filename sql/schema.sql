@@ -401,7 +401,8 @@ GO
 create table Gy_QCCheckProjectMain (
     HInterID int primary key,
     HBillNo nvarchar(50),
-    HName nvarchar(100)
+    HName nvarchar(100),
+    HStopflag bit
 )
 GO
 
@@ -684,7 +685,6 @@ create table Pay_EarlyLateErrBillSub (
 )
 GO
 
--- HAutoSaveFlag is cast straight to bool by ShowBill, so it must not be null.
 create table Pay_RewardPunishBillMain (
     HInterID int primary key,
     HYear int,
@@ -715,7 +715,7 @@ create table Pay_RewardPunishBillMain (
     HGroupID int,
     HExplanation nvarchar(255),
     HInnerBillNo nvarchar(50),
-    HAutoSaveFlag bit default 0
+    HAutoSaveFlag bit
 )
 GO
 
@@ -740,7 +740,6 @@ create table Pay_RewardPunishBillSub (
 )
 GO
 
--- HSaveType is cast straight to bool by ShowBill, so it must not be null.
 create table Pay_WorkErrTimesBillMain (
     HInterID int primary key,
     HYear int,
@@ -770,7 +769,7 @@ create table Pay_WorkErrTimesBillMain (
     HDeptID int,
     HGroupID int,
     HPayType nvarchar(50),
-    HSaveType bit default 0
+    HSaveType bit
 )
 GO
 

@@ -28,7 +28,7 @@ namespace DAL
             // MvarItemKey is the table name that every statement below builds on, so it must match
             // the real table.
             MvarItemKey = "Gy_CustLocation";
-            MvarReportTitle = "汇率";
+            MvarReportTitle = "客户位置";
 
             oModel = new Model.ClsGy_CustLocation_Model();
         }

@@ -13,7 +13,7 @@ namespace DAL
 
 		public ClsGy_FactoryDayOff_View()
 			{
-				 ViewNameForWeb="h_v_Gy_Department_ForWeb";
+				 ViewNameForWeb="h_v_Gy_FactoryDayOff_ForWeb";
 			   	MvarReportTitle="厂休设置";
 				MvarItemKey="Gy_FactoryDayOff";
                 SQLName="Select HItemID,HFactoryDayOffDate 厂休日期,HNoFactoryDayOffDate 非厂休日期 from Gy_FactoryDayOff where HStopflag=0 Order by HItemID ";

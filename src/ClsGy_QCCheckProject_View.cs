@@ -32,10 +32,10 @@ namespace DAL
             //调用时取第一个显示的列名
             SQLName = "Select HinterID HItemID,HBillNo 检验方案代码,HName 方案名称 from Gy_QCCheckProjectMain"
                 + "     Order by HinterID ";
-            // Dropdown search returns at most 30 rows and labels HNumber and HName with the
-            // department captions.
-            SQLNameForDown = " Select top 30 HItemID,HNumber 部门代码,HName 部门 from Gy_QCCheckProjectMain ";//下拉框搜索
-            SQLOrderForDown = "  Order by HNumber ";//下拉框排序
+            // Dropdown search returns at most 30 rows, with HInterID as HItemID and the same
+            // captions as SQLName.
+            SQLNameForDown = " Select top 30 HinterID HItemID,HBillNo 检验方案代码,HName 方案名称 from Gy_QCCheckProjectMain ";//下拉框搜索
+            SQLOrderForDown = "  Order by HBillNo ";//下拉框排序
             // The dropdown filter hides rows whose HStopflag is not 0.
             SQLWhereForDown = "  where HStopflag=0  ";
         }

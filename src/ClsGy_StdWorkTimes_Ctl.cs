@@ -162,6 +162,8 @@ namespace DAL
                           + ",HMakeDate='" + (omodelEntry.HMakeDate ?? "").Replace("'", "''") + "'"
                            + ",HRemark='" + (omodelEntry.HRemark ?? "").Replace("'", "''") + "'"
                              + ",HUSEORGID=" + omodelEntry.HUSEORGID.ToString()
+                             + ",HStdPiece=" + omodelEntry.HStdPiece.ToString()
+                             + ",HStdPric=" + omodelEntry.HStdPric.ToString()
                          + " where HItemID=" + sItemID.ToString();
                     //执行sql语句
                     oCn.RunProc(sqlU1);
@@ -207,6 +209,8 @@ namespace DAL
                     omodelEntry.HStdWorkTimes = ClsPub.isDoule(rdsDetail.Tables[0].Rows[i]["HStdWorkTimes"]);
                     omodelEntry.HUpperlimit = ClsPub.isDoule(rdsDetail.Tables[0].Rows[i]["HUpperlimit"]);
                     omodelEntry.HLowerlimit = ClsPub.isDoule(rdsDetail.Tables[0].Rows[i]["HLowerlimit"]);
+                    omodelEntry.HStdPiece = ClsPub.isDoule(rdsDetail.Tables[0].Rows[i]["HStdPiece"]);
+                    omodelEntry.HStdPric = ClsPub.isDoule(rdsDetail.Tables[0].Rows[i]["HStdPric"]);
                     omodelEntry.HRemark = ClsPub.isStrNull(rdsDetail.Tables[0].Rows[i]["HRemark"]);
                     omodelEntry.HMaker = ClsPub.isStrNull(rdsDetail.Tables[0].Rows[i]["HMaker"]);
                     omodelEntry.HMakeDate = ClsPub.isStrNull(rdsDetail.Tables[0].Rows[i]["HMakeDate"]);

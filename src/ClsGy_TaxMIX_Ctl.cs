@@ -49,9 +49,9 @@ namespace DAL
 
                 long lHItemID = 0;
 
-                // The new header's ID is read back as the largest HItemID in the table. Detail
-                // lines are linked to whatever row that returns.
-                dsTemp = oCn.RunProcReturn("select MAX(HItemID) HItemID from Gy_TaxMIXMain", "Gy_TaxMIXMain");
+                // The new header's ID is read back as the identity this connection just inserted,
+                // so another session's header can't be taken for it.
+                dsTemp = oCn.RunProcReturn("select @@IDENTITY HItemID", "Gy_TaxMIXMain");
 
                 if (dsTemp.Tables[0].Rows.Count != 0)
                 {

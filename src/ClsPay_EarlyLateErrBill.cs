@@ -137,6 +137,7 @@ namespace DAL
         {
            try 
 	       {	        
+                 oCn.BeginTran();
                  string sUserName = ClsPub.CurUserName;
                  string sdata = ClsPub.GetServerDate(-1);
                 // Single quotes are doubled so a user name containing an apostrophe stays inside
@@ -144,8 +145,9 @@ namespace DAL
                 oCn.RunProc(" Update Pay_EarlyLateErrBillMain set HChecker='" + (sUserName ?? "").Replace("'", "''") + "',HCheckDate='" + sdata + "' Where HInterID=" + lngBillKey.ToString());
    
                 // This runs after the header update, so the procedure sees the bill already
-                // stamped. The two statements are sent as separate calls.
+                // stamped. The two statements are sent as separate calls in one transaction.
                 oCn.RunProc("exec h_p_Gy_Employee_Update " + lngBillKey.ToString());
+                oCn.Commit();
 
                 // Returns true even when no header row matches the key, because the result of the
                 // update is not inspected.
@@ -155,6 +157,7 @@ namespace DAL
            catch (Exception ex)
            {
                sReturn = ex.Message;
+               oCn.RollBack();
                throw ex; 
            }
 

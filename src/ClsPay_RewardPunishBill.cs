@@ -85,9 +85,7 @@ namespace DAL
                 omodel.HGroupID = ClsPub.isLong(odata.Tables[0].Rows[0]["HGroupID"]);
                 omodel.HExplanation = ClsPub.isStrNull(odata.Tables[0].Rows[0]["HExplanation"]);
                 omodel.HInnerBillNo = ClsPub.isStrNull(odata.Tables[0].Rows[0]["HInnerBillNo"]);
-                // Unlike the other header fields, this value is cast directly to bool rather than
-                // converted through ClsPub.
-                omodel.HAutoSaveFlag = (bool)odata.Tables[0].Rows[0]["HAutoSaveFlag"];
+                omodel.HAutoSaveFlag = ClsPub.isBool(odata.Tables[0].Rows[0]["HAutoSaveFlag"]);
 
                 // The detail lines are fetched by the same HInterID as the header, so every line
                 // belongs to this bill.
@@ -140,6 +138,7 @@ namespace DAL
         {
            try 
 	       {	        
+                 oCn.BeginTran();
                  string sUserName = ClsPub.CurUserName;
                  string sdata = ClsPub.GetServerDate(-1);
                 // Single quotes are doubled so a user name containing an apostrophe stays inside
@@ -147,8 +146,9 @@ namespace DAL
                 oCn.RunProc(" Update Pay_RewardPunishBillMain set HChecker='" + (sUserName ?? "").Replace("'", "''") + "',HCheckDate='" + sdata + "' Where HInterID=" + lngBillKey.ToString());
    
                 // This runs after the header update, so the procedure sees the bill already
-                // stamped. The two statements are sent as separate calls.
+                // stamped. The two statements are sent as separate calls in one transaction.
                 oCn.RunProc("exec h_p_Gy_Employee_Update " + lngBillKey.ToString());
+                oCn.Commit();
 
                 // Returns true even when no header row matches the key, because the result of the
                 // update is not inspected.
@@ -158,6 +158,7 @@ namespace DAL
            catch (Exception ex)
            {
                sReturn = ex.Message;
+               oCn.RollBack();
                throw ex; 
            }
 

@@ -105,9 +105,7 @@ namespace DAL
                     omodel.HDeptID = ClsPub.isLong(dsMain.Tables[0].Rows[0]["HDeptID"]);
                     omodel.HGroupID = ClsPub.isLong(dsMain.Tables[0].Rows[0]["HGroupID"]);
                     omodel.HPayType = ClsPub.isStrNull(dsMain.Tables[0].Rows[0]["HPayType"]);
-                    // This field is cast directly instead of going through a ClsPub helper like
-                    // the other fields.
-                    omodel.HSaveType =(bool)(dsMain.Tables[0].Rows[0]["HSaveType"]);
+                    omodel.HSaveType = ClsPub.isBool(dsMain.Tables[0].Rows[0]["HSaveType"]);
 
                 // Detail lines are matched to the header by the same HInterID. DetailColl is
                 // cleared first so a reused object does not keep lines from a previously shown
@@ -164,11 +162,11 @@ namespace DAL
         /// <returns></returns>
         public bool CheckBill(long lngBillKey, ref string sReturn)
         {
-            // The stamp and the employee procedure run as two separate statements with no
-            // transaction here. If the procedure fails, the checker and check date have already
-            // been written.
+            // The stamp and the employee procedure run as two separate statements in one
+            // transaction. If the procedure fails, the checker and check date are rolled back.
             try
             {
+                oCn.BeginTran();
                 // The checker is the logged-in user. The check date comes from the server, not the
                 // client clock.
                 string sChecker = ClsPub.CurUserName;
@@ -179,6 +177,7 @@ namespace DAL
                 oCn.RunProc(" Update Pay_WorkErrTimesBillMain set HChecker='" + SqlText(sChecker) + "',HCheckDate='" + SqlText(sCheckDate) + "' Where HInterID=" + lngBillKey.ToString()); 
                ///更新员工表
                 oCn.RunProc("exec h_p_Gy_Employee_Update " + lngBillKey.ToString());
+                oCn.Commit();
 
                 // A successful check returns an empty message, unlike ShowBill, which returns a
                 // success text.
@@ -188,6 +187,7 @@ namespace DAL
             catch (Exception e)
             {
                 sReturn = e.Message;
+                oCn.RollBack();
                 throw e;
             }
         }

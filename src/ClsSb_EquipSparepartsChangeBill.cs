@@ -64,8 +64,7 @@ namespace DAL
                 omodel.HInterID = ClsPub.isLong(ds.Tables[0].Rows[0]["HInterID"]);
                 omodel.HDate = ClsPub.isDate(ds.Tables[0].Rows[0]["HDate"]);
                 omodel.HBillNo = ClsPub.isStrNull(ds.Tables[0].Rows[0]["HBillNo"]);
-                // Always assigned 1 here and not taken from the stored row.
-                omodel.HBillStatus = 1;//单据状态
+                omodel.HBillStatus = ClsPub.isInt(ds.Tables[0].Rows[0]["HBillStatus"]);//单据状态
                 omodel.HCheckItemNowID = ClsPub.isLong(ds.Tables[0].Rows[0]["HCheckItemNowID"]);
                 omodel.HCheckItemNextID = ClsPub.isLong(ds.Tables[0].Rows[0]["HCheckItemNextID"]);
                 omodel.HCheckFlowID = ClsPub.isLong(ds.Tables[0].Rows[0]["HCheckFlowID"]);

@@ -67,8 +67,7 @@ namespace DAL
                 omodel.HInterID = ClsPub.isLong(ods.Tables[0].Rows[0]["HInterID"]);
                 omodel.HDate = ClsPub.isDate(ods.Tables[0].Rows[0]["HDate"]);
                 omodel.HBillNo = ClsPub.isStrNull(ods.Tables[0].Rows[0]["HBillNo"]);
-                // Status is set to 1 on every load and is not read from the row.
-                omodel.HBillStatus = 1;
+                omodel.HBillStatus = ClsPub.isInt(ods.Tables[0].Rows[0]["HBillStatus"]);
                 omodel.HCheckItemNowID = ClsPub.isLong(ods.Tables[0].Rows[0]["HCheckItemNowID"]);
                 omodel.HCheckItemNextID = ClsPub.isLong(ods.Tables[0].Rows[0]["HCheckItemNextID"]);
                 omodel.HCheckFlowID = ClsPub.isLong(ods.Tables[0].Rows[0]["HCheckFlowID"]);

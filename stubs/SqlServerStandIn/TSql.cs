@@ -1,6 +1,7 @@
 // Stand-in for SQL Server (for running the DAL here), not the product's database.
 // Splits T-SQL into tokens, batches and statements, and rewrites the few T-SQL forms the DAL
-// and sql/schema.sql use into SQLite. String literals ('..' with '' escapes) are never rewritten.
+// and sql/schema.sql use into SQLite (@@IDENTITY becomes last_insert_rowid() of the connection).
+// String literals ('..' with '' escapes) are never rewritten.
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -143,6 +144,8 @@ namespace SqlServerStandIn
                     Blank(t, n, Match(t, n));
                 else if (Is(t, i, "isnull") && At(t, n) == "(")
                     t[i] = "ifnull";
+                else if (Is(t, i, "@@identity"))
+                    t[i] = "last_insert_rowid()";
                 else if (t[i] == "+" && (IsString(At(t, p)) || IsString(At(t, n))))
                     t[i] = "||";
                 else if (Is(t, i, "for") && Is(t, n, "xml") && Is(t, Next(t, n), "path"))

@@ -98,7 +98,21 @@ namespace DAL.Tests
 
             oBill = Shown(oType, 1);
             AssertShown(oBill, sHeadCol, oHead, sLineCol, 2, 5);
+            Shown(oType, 2);
             Assert.AreEqual(new long[] { 1, 3 }, ((IEnumerable)Field(oBill, "DetailColl")).Cast<object>().Select(o => Field(o, "HEmpID")).ToArray());
+        }
+
+        [TestCase(typeof(ClsPay_AbsentBill))]
+        [TestCase(typeof(ClsPay_EarlyLateErrBill))]
+        [TestCase(typeof(ClsPay_RewardPunishBill))]
+        [TestCase(typeof(ClsPay_WorkErrTimesBill))]
+        public void CheckOfAPayBillIsUndoneWhenTheEmployeeUpdateFails(Type oType)
+        {
+            InsertHead(BillOf(oType), 1);
+            Exec("drop table Gy_Staff");
+            object[] oArgs = { 1L, "" };
+            Assert.That(() => oType.GetMethod("CheckBill").Invoke(Activator.CreateInstance(oType), oArgs), Throws.Exception);
+            Assert.AreEqual(DBNull.Value, Value("select HChecker from " + BillOf(oType) + "Main"));
         }
 
         [Test]

@@ -56,7 +56,7 @@ namespace DAL.Tests
         public void StdWorkTimesAddsShowsModifiesChecksAndDeletes()
         {
             ClsGy_StdWorkTimes_Ctl oCtl = new ClsGy_StdWorkTimes_Ctl();
-            oCtl.DetailColl.Add(new ClsGy_StdWorkTimes_Model { HMaterID = 1, HProcID = 4, HStdWorkTimes = 1.5, HStopflag = true });
+            oCtl.DetailColl.Add(new ClsGy_StdWorkTimes_Model { HMaterID = 1, HProcID = 4, HStdWorkTimes = 1.5, HStopflag = true, HStdPiece = 12, HStdPric = 0.5 });
             oCtl.DetailColl.Add(new ClsGy_StdWorkTimes_Model { HMaterID = 2, HProcID = 4, HStdWorkTimes = 3 });
             Assert.IsTrue(oCtl.AddNew());
             long lItemID = ItemID("Gy_StdWorkTimes", "HMaterID=1");
@@ -68,11 +68,13 @@ namespace DAL.Tests
             Assert.IsTrue(oCtl.DetailColl[0].HStopflag);
             oCtl.DetailColl[0].HRemark = "{0} O'Brien";
             oCtl.DetailColl[0].HUpperlimit = 2;
+            oCtl.DetailColl[0].HStdPric = 0.75;
             Assert.IsTrue(oCtl.ModifyByID(lItemID));
             oCtl.DetailColl[0].HRemark = null;
             Assert.IsTrue(oCtl.ModifyByID(lItemID));
             Assert.IsTrue(oCtl.ShowBill(lItemID, ref sReturn));
             Assert.AreEqual(2, oCtl.DetailColl[0].HUpperlimit);
+            Assert.AreEqual(new[] { 12, 0.75 }, new[] { oCtl.DetailColl[0].HStdPiece, oCtl.DetailColl[0].HStdPric });
             Assert.AreEqual("", oCtl.DetailColl[0].HRemark);
 
             Assert.IsTrue(oCtl.CheckBill(lItemID, ref sReturn));

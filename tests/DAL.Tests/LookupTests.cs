@@ -32,7 +32,7 @@ namespace DAL.Tests
         [Test]
         public void QCCheckProjectIsLookedUpByIdAndBillNumber()
         {
-            Exec("insert into Gy_QCCheckProjectMain(HInterID,HBillNo,HName) values(3,'QC1','First piece'),(4,'QC2','Patrol')");
+            Exec("insert into Gy_QCCheckProjectMain(HInterID,HBillNo,HName,HStopflag) values(3,'QC1','First piece',0),(4,'QC2','Patrol',0),(9,'QC0','Old',1)");
             ClsGy_QCCheckProject_View oView = new ClsGy_QCCheckProject_View();
             Assert.IsTrue(oView.GetInfoByID(4));
             Assert.AreEqual("Patrol", oView.omodel.HName);
@@ -40,6 +40,12 @@ namespace DAL.Tests
             Assert.AreEqual(3, oView.omodel.HInterID);
             Assert.IsFalse(oView.GetInfoByID(5));
             Assert.IsFalse(oView.GetInfoByNumber("QC'3"));
+
+            // the dropdown search as a form runs it
+            System.Data.DataTable oDown = Rows(oView.SQLNameForDown + oView.SQLWhereForDown + oView.SQLOrderForDown);
+            Assert.AreEqual(new object[] { 3L, "QC1", "First piece" }, oDown.Rows[0].ItemArray);
+            Assert.AreEqual(2, oDown.Rows.Count);
+            Assert.AreEqual("HItemID", oDown.Columns[0].ColumnName);
         }
     }
 }
