@@ -98,8 +98,9 @@ namespace DAL.Tests
 
             oBill = Shown(oType, 1);
             AssertShown(oBill, sHeadCol, oHead, sLineCol, 2, 5);
-            Shown(oType, 2);
             Assert.AreEqual(new long[] { 1, 3 }, ((IEnumerable)Field(oBill, "DetailColl")).Cast<object>().Select(o => Field(o, "HEmpID")).ToArray());
+            // bill 2 leaves HAutoSaveFlag and HSaveType NULL
+            Shown(oType, 2);
         }
 
         [TestCase(typeof(ClsPay_AbsentBill))]
