@@ -5,7 +5,7 @@ using Pub_Class;
 namespace DAL.Tests
 {
     /// <summary>
-    /// Jobs 13 to 18: barcodes.
+    /// Barcodes: add, look up, print, void and delete.
     /// </summary>
     public class BarCodeTests : DbTest
     {

@@ -8,22 +8,20 @@ using Pub_Class;
 namespace DAL.Tests
 {
     /// <summary>
-    /// Jobs 1 to 10: base data kept as a tree.
+    /// Base data kept as a tree.
     /// </summary>
     public class BaseDataTests : DbTest
     {
         private static object[] TreeControllers =
         {
-            // job 1
+            // one code path, four tables
             new object[] { typeof(ClsGy_CustLocation_Ctl) }, new object[] { typeof(ClsGy_EquipStatus_Ctl) },
             new object[] { typeof(ClsGy_MouldStatus_Ctl) }, new object[] { typeof(ClsGy_RateType_Ctl) },
-            // job 2
+            // one code path, four tables
             new object[] { typeof(ClsGy_COMMONCONTACT_Ctl) }, new object[] { typeof(ClsGy_PaymentCondition_Ctl) },
             new object[] { typeof(ClsGy_StockStatus_Ctl) }, new object[] { typeof(ClsGy_SupplierContact_Ctl) },
-            // jobs 3 to 8
             new object[] { typeof(ClsGy_Operator_Ctl) }, new object[] { typeof(ClsGy_Staff_Ctl) }, new object[] { typeof(ClsGy_Work_Ctl) },
             new object[] { typeof(ClsGy_TaxRate_Ctl) }, new object[] { typeof(ClsGy_RecCondition_Ctl) }, new object[] { typeof(ClsXt_BillSubType_Ctl) },
-            // jobs 9 and 10
             new object[] { typeof(ClsGy_FactoryDayOff_Ctl) }, new object[] { typeof(ClsGy_TaxMIX_Ctl) },
         };
 

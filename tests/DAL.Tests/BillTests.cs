@@ -10,7 +10,7 @@ using Pub_Class;
 namespace DAL.Tests
 {
     /// <summary>
-    /// Jobs 22 to 30: the bills.
+    /// The bills.
     /// </summary>
     public class BillTests : DbTest
     {

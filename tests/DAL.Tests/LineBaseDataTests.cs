@@ -6,7 +6,7 @@ using Pub_Class;
 namespace DAL.Tests
 {
     /// <summary>
-    /// Jobs 19 to 21: base data kept as lines (DetailColl).
+    /// Base data kept as lines (DetailColl).
     /// </summary>
     public class LineBaseDataTests : DbTest
     {

@@ -4,7 +4,7 @@ using NUnit.Framework;
 namespace DAL.Tests
 {
     /// <summary>
-    /// Jobs 11 and 12: lookups (job 13, the barcode's, is in BarCodeTests).
+    /// Lookups (the barcode's is in BarCodeTests).
     /// </summary>
     public class LookupTests : DbTest
     {

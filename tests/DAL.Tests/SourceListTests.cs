@@ -7,7 +7,7 @@ using NUnit.Framework;
 namespace DAL.Tests
 {
     /// <summary>
-    /// Job 31: each Cls_S_ class lists its view's rows under its own condition and order.
+    /// Each Cls_S_ class lists its view's rows under its own condition and order.
     /// </summary>
     public class SourceListTests : DbTest
     {
