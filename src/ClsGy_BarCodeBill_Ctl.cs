@@ -31,7 +31,7 @@ namespace DAL
         }
 
         //SQL字符串转义
-        private static string SqlStr(string sValue)
+        private static string SqlText(string sValue)
         {
             // Doubling each single quote keeps a value inside one SQL string literal, so O'Neil is
             // sent as 'O''Neil'. A null value becomes an empty string rather than failing.
@@ -116,7 +116,7 @@ namespace DAL
                 // Only active records (HStopflag=0) count, and the record being edited is excluded
                 // by HItemID, so saving a record under its own number is not reported as a
                 // duplicate. On a match, the first found HItemID is stored in oModel.
-                DataSet ds = oCn.RunProcReturn("Select * from " + this.MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlStr(sCode) + "' and HItemID<>" + sItemID.ToString(), this.MvarItemKey, ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn("Select * from " + this.MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), this.MvarItemKey, ref ClsPub.sExeReturnInfo);
                 if (ds.Tables[0].Rows.Count == 0) return false;
                 else
                 {
@@ -142,7 +142,7 @@ namespace DAL
                 oCn.BeginTran();
                 // isnull treats a never-printed barcode as 0, so the first print stores 1. No
                 // matching row means nothing is updated and the method still returns true.
-                string sSQL = "update Gy_BarCodeBill set HPrintQty=isnull(HPrintQty,0)+1 where HBarCode='"+SqlStr(sBarCode)+"'";
+                string sSQL = "update Gy_BarCodeBill set HPrintQty=isnull(HPrintQty,0)+1 where HBarCode='"+SqlText(sBarCode)+"'";
                 oCn.RunProc(sSQL,ref ClsPub.sExeReturnInfo);
                 oCn.Commit();
                 return true;
@@ -160,7 +160,7 @@ namespace DAL
             try
             {
                 oCn.BeginTran();
-                string sSQL = "exec h_p_Gy_BarCodePrintQty_Update '" + SqlStr(sBarCode) + "'";
+                string sSQL = "exec h_p_Gy_BarCodePrintQty_Update '" + SqlText(sBarCode) + "'";
                 oCn.RunProc(sSQL, ref ClsPub.sExeReturnInfo);
                 oCn.Commit();
                 return true;
@@ -177,7 +177,7 @@ namespace DAL
         {
             try
             {
-                string sSQL = "exec h_p_Gy_BarCodeBPrintQty '" + SqlStr(sBarCode) + "'";
+                string sSQL = "exec h_p_Gy_BarCodeBPrintQty '" + SqlText(sBarCode) + "'";
                 // This method opens no transaction of its own. It closes and disposes the
                 // connection on every return path except the exception path.
                 DataSet ds = oCn.RunProcReturn(sSQL,"h_p_Gy_BarCodeBPrintQty", ref ClsPub.sExeReturnInfo);
@@ -261,7 +261,7 @@ namespace DAL
                 string sSQL;
                 // Voiding is a soft delete. The rows stay, flagged HStopflag=1 with who voided
                 // them and when, which lets UnCancelltion restore them later.
-                sSQL = "update Gy_BarCodeBill set HStopflag=1,HDeleteMan='" + SqlStr(sHDeleteMan) + "',HDeleteDate=getdate() where HItemID in (" + SqlIdList(sHItemID) + ")";
+                sSQL = "update Gy_BarCodeBill set HStopflag=1,HDeleteMan='" + SqlText(sHDeleteMan) + "',HDeleteDate=getdate() where HItemID in (" + SqlIdList(sHItemID) + ")";
                 oCn.RunProc(sSQL, ref ClsPub.sExeReturnInfo);
                 // One log row is written per barcode, inside the same transaction, so the void and
                 // its log entries commit or roll back together.
@@ -269,7 +269,7 @@ namespace DAL
                 {
                     sSQL = "Insert into System_log (GeginDate, userid, "
                         + "WorkstationName, WorkList, SystemName, NetuserName, State) SELECT GETDATE(),"
-                        + "'" + ClsPub.CurUserName + "','" + ClsPub.ComputerName + "','作废条码：" + SqlStr(sHBarCodeArr[k]) + "','WMS系统-条码档案列表模块',"
+                        + "'" + ClsPub.CurUserName + "','" + ClsPub.ComputerName + "','作废条码：" + SqlText(sHBarCodeArr[k]) + "','WMS系统-条码档案列表模块',"
                         + "'" + ClsPub.IPAddress + "','作废' ";
                     oCn.RunProc(sSQL, ref ClsPub.sExeReturnInfo);
                 }
@@ -294,7 +294,7 @@ namespace DAL
 
                 // The procedure decides whether restoring is allowed. It receives the raw id list
                 // and the source-quantity control flag before any row changes.
-                sSQL = "exec h_p_Gy_BarCodeBill_UnCancelltion '" + SqlStr(sHItemID) + "','" + SqlStr(sSourceQtyCtl) + "'";
+                sSQL = "exec h_p_Gy_BarCodeBill_UnCancelltion '" + SqlText(sHItemID) + "','" + SqlText(sSourceQtyCtl) + "'";
                 DataSet ds = oCn.RunProcReturn(sSQL, "h_p_Gy_BarCodeBill_UnCancelltion", ref ClsPub.sExeReturnInfo);
                 // On a refusal the method returns without Commit or RollBack. It closes and
                 // disposes the connection while the transaction begun above is still open.
@@ -325,7 +325,7 @@ namespace DAL
                 {
                     sSQL = "Insert into System_log (GeginDate, userid, "
                         + "WorkstationName, WorkList, SystemName, NetuserName, State) SELECT GETDATE(),"
-                        + "'" + ClsPub.CurUserName + "','" + ClsPub.ComputerName + "','反作废条码：" + SqlStr(sHBarCodeArr[k]) + "','WMS系统-条码档案列表模块',"
+                        + "'" + ClsPub.CurUserName + "','" + ClsPub.ComputerName + "','反作废条码：" + SqlText(sHBarCodeArr[k]) + "','WMS系统-条码档案列表模块',"
                         + "'" + ClsPub.IPAddress + "','反作废' ";
                     oCn.RunProc(sSQL, ref ClsPub.sExeReturnInfo);
                 }
@@ -354,7 +354,7 @@ namespace DAL
 
                 // The pre-delete check runs inside the transaction. Only a result row whose first
                 // column is not "1" lets the hard delete go ahead.
-                string sSQL = "exec h_p_Gy_BarCodeBill_Delete_Before " + sHItemID.ToString() + ",'" + SqlStr(sHBarCode) + "'";
+                string sSQL = "exec h_p_Gy_BarCodeBill_Delete_Before " + sHItemID.ToString() + ",'" + SqlText(sHBarCode) + "'";
                 DataSet ds = oCn.RunProcReturn(sSQL, "h_p_Gy_BarCodeBill_Delete_Before", ref ClsPub.sExeReturnInfo);
                 if (ds == null || ds.Tables[0].Rows.Count == 0)
                 {
@@ -379,7 +379,7 @@ namespace DAL
 
                 sSQL = "Insert into System_log (GeginDate, userid, "
                         + "WorkstationName, WorkList, SystemName, NetuserName, State) SELECT GETDATE(),"
-                        + "'" + ClsPub.CurUserName + "','" + ClsPub.ComputerName + "','删除条码：" + SqlStr(sHBarCode) + "','WMS系统-条码档案列表模块',"
+                        + "'" + ClsPub.CurUserName + "','" + ClsPub.ComputerName + "','删除条码：" + SqlText(sHBarCode) + "','WMS系统-条码档案列表模块',"
                         + "'" + ClsPub.IPAddress + "','删除' ";
                 oCn.RunProc(sSQL, ref ClsPub.sExeReturnInfo);
 
@@ -403,7 +403,7 @@ namespace DAL
 
                 // The whole id list and the whole '#'-separated barcode string are checked by one
                 // procedure call, so a single refusal blocks the entire batch.
-                string sSQL = "exec h_p_Gy_BarCodeBill_MulDelete_Before '" + SqlStr(sHItemID) + "','" + SqlStr(sHBarCode) + "'";
+                string sSQL = "exec h_p_Gy_BarCodeBill_MulDelete_Before '" + SqlText(sHItemID) + "','" + SqlText(sHBarCode) + "'";
                 DataSet ds = oCn.RunProcReturn(sSQL, "h_p_Gy_BarCodeBill_MulDelete_Before", ref ClsPub.sExeReturnInfo);
                 if (ds == null || ds.Tables[0].Rows.Count == 0)
                 {
@@ -430,7 +430,7 @@ namespace DAL
                 {
                     sSQL = "Insert into System_log (GeginDate, userid, "
                         + "WorkstationName, WorkList, SystemName, NetuserName, State) SELECT GETDATE(),"
-                        + "'" + ClsPub.CurUserName + "','" + ClsPub.ComputerName + "','批量删除条码：" + SqlStr(sHBarCodeArr[k]) + "','WMS系统-条码档案列表模块',"
+                        + "'" + ClsPub.CurUserName + "','" + ClsPub.ComputerName + "','批量删除条码：" + SqlText(sHBarCodeArr[k]) + "','WMS系统-条码档案列表模块',"
                         + "'" + ClsPub.IPAddress + "','批量删除' ";
                     oCn.RunProc(sSQL, ref ClsPub.sExeReturnInfo);
                 }

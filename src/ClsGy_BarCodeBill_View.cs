@@ -36,7 +36,7 @@ namespace DAL
         }
 
         //SQL字符串转义
-        private static string SqlStr(string sValue)
+        private static string SqlText(string sValue)
         {
             return sValue == null ? "" : sValue.Replace("'", "''");
         }
@@ -76,7 +76,7 @@ namespace DAL
             {
                 // In spite of the method name, this looks up HBarCode, not HNumber. A missing
                 // barcode returns false, and the current omodel is left unchanged.
-                p_DataSet = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HBarCode='" + SqlStr(sNumber) + "'", MvarItemKey, ref ClsPub.sExeReturnInfo);
+                p_DataSet = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HBarCode='" + SqlText(sNumber) + "'", MvarItemKey, ref ClsPub.sExeReturnInfo);
                 // p_DataSet表没有数据
                 if (p_DataSet.Tables[0].Rows.Count == 0)
                 {
@@ -132,7 +132,7 @@ namespace DAL
             {
                 // This reads through the h_v_Gy_BarCodeBill view, which supplies the joined name
                 // columns that GetInfo_View expects.
-                p_DataSet = oCn.RunProcReturn("Select * from h_v_Gy_BarCodeBill " + "Where HBarCode='" + SqlStr(sNumber) + "'", "h_v_Gy_BarCodeBill", ref ClsPub.sExeReturnInfo);
+                p_DataSet = oCn.RunProcReturn("Select * from h_v_Gy_BarCodeBill " + "Where HBarCode='" + SqlText(sNumber) + "'", "h_v_Gy_BarCodeBill", ref ClsPub.sExeReturnInfo);
                 // p_DataSet表没有数据
                 if (p_DataSet.Tables[0].Rows.Count == 0)
                 {
@@ -153,7 +153,7 @@ namespace DAL
             {
                 // The report view must expose the same column names as h_v_Gy_BarCodeBill, because
                 // both results are mapped by GetInfo_View.
-                p_DataSet = oCn.RunProcReturn("Select * from h_v_Gy_BarCodeBillForReport " + "Where HBarCode='" + SqlStr(sNumber) + "'", "h_v_Gy_BarCodeBillForReport", ref ClsPub.sExeReturnInfo);
+                p_DataSet = oCn.RunProcReturn("Select * from h_v_Gy_BarCodeBillForReport " + "Where HBarCode='" + SqlText(sNumber) + "'", "h_v_Gy_BarCodeBillForReport", ref ClsPub.sExeReturnInfo);
                 // p_DataSet表没有数据
                 if (p_DataSet.Tables[0].Rows.Count == 0)
                 {

@@ -41,7 +41,7 @@ namespace DAL
                 // depends on the current culture and SQL must be able to parse it.
                 oCn.RunProc("Insert into " + MvarItemKey + "  "
                     + " (HNumber,HName,HHelpCode,HShortNumber,HParentID,HLevel,HEndFlag,HStopflag,HFactoryDayOffDate,HNoFactoryDayOffDate,HRemark) "
-                    + " Values('" + SafeSql(oModel.HNumber) + "','" + SafeSql(oModel.HName) + "','" + SafeSql(oModel.HHelpCode) + "','" + SafeSql(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + oModel.HFactoryDayOffDate.ToString() + "','" + oModel.HNoFactoryDayOffDate.ToString() + "','" + SafeSql(oModel.HRemark) + "')", ref ClsPub.sExeReturnInfo);
+                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HHelpCode) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + oModel.HFactoryDayOffDate.ToString() + "','" + oModel.HNoFactoryDayOffDate.ToString() + "','" + SqlText(oModel.HRemark) + "')", ref ClsPub.sExeReturnInfo);
 
                 oCn.RunProc("Update " + MvarItemKey + " set HEndflag=0 where HItemID=" + oModel.HParentID.ToString(), ref ClsPub.sExeReturnInfo);
 
@@ -69,22 +69,22 @@ namespace DAL
                 // The row is updated first, so the number procedure below runs against the new
                 // HNumber.
                 oCn.RunProc("Update " + MvarItemKey + " set "
-                    + " HNumber='" + SafeSql(oModel.HNumber)
-                    + "',HName='" + SafeSql(oModel.HName)
-                    + "',HShortNumber='" + SafeSql(oModel.HShortNumber)
-                    + "',HHelpCode='" + SafeSql(oModel.HHelpCode)
+                    + " HNumber='" + SqlText(oModel.HNumber)
+                    + "',HName='" + SqlText(oModel.HName)
+                    + "',HShortNumber='" + SqlText(oModel.HShortNumber)
+                    + "',HHelpCode='" + SqlText(oModel.HHelpCode)
                     + "',HLevel=" + oModel.HLevel.ToString()
                     + ",HParentID=" + oModel.HParentID.ToString()
                     + ",HFactoryDayOffDate='" + oModel.HFactoryDayOffDate.ToString()
                     + "',HNoFactoryDayOffDate='" + oModel.HNoFactoryDayOffDate.ToString()
                     + "',HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
                     + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
-                    + ",HRemark= '" + SafeSql(oModel.HRemark) + "' Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
+                    + ",HRemark= '" + SqlText(oModel.HRemark) + "' Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
 
                 // The caller must set HOldNumber to the code before the edit. Both codes are
                 // passed with a trailing dot; for example, new "01" and old "02" are sent as "01."
                 // and "02.".
-                oCn.RunProc("exec h_p_Gy_UpdateNumber '" + MvarItemKey + "','" + SafeSql(oModel.HNumber) + ".','" + SafeSql(HOldNumber) + ".'", ref ClsPub.sExeReturnInfo);
+                oCn.RunProc("exec h_p_Gy_UpdateNumber '" + MvarItemKey + "','" + SqlText(oModel.HNumber) + ".','" + SqlText(HOldNumber) + ".'", ref ClsPub.sExeReturnInfo);
 
                 // This runs last, after the number procedure, so the parent flag is set in the
                 // same transaction as the code change.
@@ -112,7 +112,7 @@ namespace DAL
             {
                 // A code clashes only with another record that is not stopped. The record being
                 // edited is excluded by its own HItemID.
-                DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SafeSql(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
+                DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
 
                 if (dsTmp.Tables[0].Rows.Count == 0) return false;
                 oModel.HItemID = Convert.ToInt64(dsTmp.Tables[0].Rows[0]["HItemID"]);
@@ -122,7 +122,7 @@ namespace DAL
             catch (Exception ex) { throw ex; }
         }
 
-        private static string SafeSql(object value)
+        private static string SqlText(object value)
         {
             return value == null ? "" : value.ToString().Replace("'", "''");
         }

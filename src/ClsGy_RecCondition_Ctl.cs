@@ -47,15 +47,15 @@ namespace DAL
                                 ,{5},{6},'{7}','{8}','{9}'
                                 ,GETDATE(),'{10}','','',''
                                 ,'','','',{11},{12})",
-                                SafeSql(oModel.HNumber), SafeSql(oModel.HName), SafeSql(oModel.HShortNumber),
+                                SqlText(oModel.HNumber), SqlText(oModel.HName), SqlText(oModel.HShortNumber),
                                 oModel.HParentID, oModel.HLevel
                                 ,
                                 oModel.HEndFlag == true ? 1 : 0,
                                 oModel.HStopflag == true ? 1 : 0,
-                                SafeSql(oModel.HRemark),
-                                SafeSql(oModel.HHelpCode),
-                                SafeSql(oModel.HUseFlag),
-                                SafeSql(oModel.HMakeEmp)
+                                SqlText(oModel.HRemark),
+                                SqlText(oModel.HHelpCode),
+                                SqlText(oModel.HUseFlag),
+                                SqlText(oModel.HMakeEmp)
                                 ,
                                 oModel.HUSEORGID,
                                 oModel.HCREATEORGID), ref ClsPub.sExeReturnInfo);
@@ -88,16 +88,16 @@ namespace DAL
                 // HModifyEmp is taken from oModel.HMakeEmp, so the caller must set HMakeEmp to the
                 // editing user. HUseFlag and the organisation IDs are left unchanged.
                 oCn.RunProc("Update " + MvarItemKey + " set "
-                    + " HNumber='" + SafeSql(oModel.HNumber)
-                    + "',HName='" + SafeSql(oModel.HName)
-                    + "',HShortNumber='" + SafeSql(oModel.HShortNumber)
+                    + " HNumber='" + SqlText(oModel.HNumber)
+                    + "',HName='" + SqlText(oModel.HName)
+                    + "',HShortNumber='" + SqlText(oModel.HShortNumber)
                     + "',HParentID=" + oModel.HParentID.ToString()
                     + ",HLevel=" + oModel.HLevel.ToString()
                     + ",HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
                     + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
-                    + ",HRemark= '" + SafeSql(oModel.HRemark)
-                    + "',HHelpCode='" + SafeSql(oModel.HHelpCode)
-                    + "',HModifyEmp ='" + SafeSql(oModel.HMakeEmp)
+                    + ",HRemark= '" + SqlText(oModel.HRemark)
+                    + "',HHelpCode='" + SqlText(oModel.HHelpCode)
+                    + "',HModifyEmp ='" + SqlText(oModel.HMakeEmp)
                     + "',HModifyTime   =getdate() "
                     + "Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
 
@@ -127,7 +127,7 @@ namespace DAL
             {
                 // Stopped records (HStopflag=1) are ignored, so their codes may be reused by
                 // active ones.
-                DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SafeSql(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
+                DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
 
                 if (dsTmp.Tables[0].Rows.Count == 0) return false;
                 // Exposes the clashing record's ID through oModel.HItemID for the caller.
@@ -138,7 +138,7 @@ namespace DAL
             catch (Exception ex) { throw ex; }
         }
 
-        private static string SafeSql(object value)
+        private static string SqlText(object value)
         {
             return value == null ? "" : value.ToString().Replace("'", "''");
         }

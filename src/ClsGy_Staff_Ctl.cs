@@ -44,7 +44,7 @@ namespace DAL
 
                 oCn.RunProc("Insert into " + MvarItemKey + "  "
                     + " (HNumber,HName,HHelpCode,HShortNumber,HParentID,HLevel,HEndFlag,HStopflag,HRemark,HUseFlag,HUSEORGID,HCREATEORGID,HPERSONID,HPOSTID,HFIRSTCARDID,HDEPTID,HSTAFFNUMBER) "
-                    + " Values('" + SafeSql(oModel.HNumber) + "','" + SafeSql(oModel.HName) + "','" + SafeSql(oModel.HHelpCode) + "','" + SafeSql(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + SafeSql(oModel.HRemark) + "','" + SafeSql(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + "," + oModel.HPERSONID.ToString() + "," + oModel.HPOSTID.ToString() + "," + oModel.HFIRSTCARDID.ToString() + "," + oModel.HDEPTID.ToString() + ",'" + SafeSql(oModel.HSTAFFNUMBER) + "')", ref ClsPub.sExeReturnInfo);
+                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HHelpCode) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + SqlText(oModel.HRemark) + "','" + SqlText(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + "," + oModel.HPERSONID.ToString() + "," + oModel.HPOSTID.ToString() + "," + oModel.HFIRSTCARDID.ToString() + "," + oModel.HDEPTID.ToString() + ",'" + SqlText(oModel.HSTAFFNUMBER) + "')", ref ClsPub.sExeReturnInfo);
 
                 // The parent now has a child, so it is marked as not an end node. When HParentID
                 // is 0, or matches no row, nothing is updated.
@@ -76,15 +76,15 @@ namespace DAL
                 // This update does not touch HUseFlag, the organisation IDs, HPERSONID, HPOSTID,
                 // HFIRSTCARDID or HSTAFFNUMBER, so those keep the values they were added with.
                 oCn.RunProc("Update " + MvarItemKey + " set "
-                    + " HNumber='" + SafeSql(oModel.HNumber)
-                    + "',HName='" + SafeSql(oModel.HName)
-                    + "',HShortNumber='" + SafeSql(oModel.HShortNumber)
-                    + "',HHelpCode='" + SafeSql(oModel.HHelpCode)
+                    + " HNumber='" + SqlText(oModel.HNumber)
+                    + "',HName='" + SqlText(oModel.HName)
+                    + "',HShortNumber='" + SqlText(oModel.HShortNumber)
+                    + "',HHelpCode='" + SqlText(oModel.HHelpCode)
                     + "',HLevel=" + oModel.HLevel.ToString()
                     + ",HParentID=" + oModel.HParentID.ToString()
                     + ",HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
                     + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
-                    + ",HRemark= '" + SafeSql(oModel.HRemark) + "',HDEPTID=" + oModel.HDEPTID.ToString() + " Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
+                    + ",HRemark= '" + SqlText(oModel.HRemark) + "',HDEPTID=" + oModel.HDEPTID.ToString() + " Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
 
                 // Runs after the row update so the new parent, not the old one, is flagged as a
                 // non-end node. The old parent's flag is left as it was.
@@ -112,7 +112,7 @@ namespace DAL
             {
                 // Only rows with HStopflag=0 count, so a code held by a stopped record can be
                 // reused. The record being edited is excluded by its own HItemID.
-                DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SafeSql(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
+                DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
 
                 if (dsTmp.Tables[0].Rows.Count == 0) return false;
                 // On a clash, the clashing row's HItemID is written into oModel. Callers that
@@ -128,7 +128,7 @@ namespace DAL
         /// Doubles each single quote so a value stays inside its quoted SQL literal. For example,
         /// O'Neil becomes O''Neil. A null becomes an empty string.
         /// </summary>
-        private static string SafeSql(object value)
+        private static string SqlText(object value)
         {
             return value == null ? "" : value.ToString().Replace("'", "''");
         }

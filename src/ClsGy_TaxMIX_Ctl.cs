@@ -44,7 +44,7 @@ namespace DAL
                 // text format follows the current culture.
                 oCn.RunProc("Insert into Gy_TaxMIXMain "
                     + " (HNumber,HName,HShortNumber,HParentID,HLevel,HEndFlag,HStopflag,HRemark,HUseFlag,HUSEORGID,HCREATEORGID,HMakeEmp,HMakeTime,HCheckEmp,HModifyEmp,HStopEmp) "
-                    + " Values('" + SafeSql(oModel.HNumber) + "','" + SafeSql(oModel.HName) + "','" + SafeSql(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + SafeSql(oModel.HRemark) + "','" + SafeSql(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + ",'" + SafeSql(oModel.HMakeEmp) + "','" + DateTime.Now.ToString() + "','" + SafeSql(oModel.HCheckEmp) + "','" + SafeSql(oModel.HModifyEmp) + "','" + SafeSql(oModel.HStopEmp) + "')", ref ClsPub.sExeReturnInfo);
+                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + SqlText(oModel.HRemark) + "','" + SqlText(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + ",'" + SqlText(oModel.HMakeEmp) + "','" + DateTime.Now.ToString() + "','" + SqlText(oModel.HCheckEmp) + "','" + SqlText(oModel.HModifyEmp) + "','" + SqlText(oModel.HStopEmp) + "')", ref ClsPub.sExeReturnInfo);
                 DataSet dsTemp;
 
                 long lHItemID = 0;
@@ -84,9 +84,9 @@ namespace DAL
                     // This insert passes no return-info argument, unlike the header statements.
                     oCn.RunProc(@"Insert into Gy_TaxMIXSub  
                                     (HTAXBENCHMARK,FTAXRATEID,FTAXBENCHMARKCORRVALUE,HTaxMixID,HEntryID) values(" +
-                                        "'" + SafeSql(oDetail.HTAXBENCHMARK) + "'," +
+                                        "'" + SqlText(oDetail.HTAXBENCHMARK) + "'," +
                                         oDetail.FTAXRATEID + "," +
-                                        "'" + SafeSql(oDetail.FTAXBENCHMARKCORRVALUE) + "'," +
+                                        "'" + SqlText(oDetail.FTAXBENCHMARKCORRVALUE) + "'," +
                                         lHItemID + "," + lHEntryID + ") ");
 
                 }
@@ -116,15 +116,15 @@ namespace DAL
                 oCn.BeginTran();
 
                 oCn.RunProc("Update " + MvarItemKey + " set "
-                    + " HNumber='" + SafeSql(oModel.HNumber)
-                    + "',HName='" + SafeSql(oModel.HName)
-                    + "',HShortNumber='" + SafeSql(oModel.HShortNumber)
-                    + "',HHelpCode='" + SafeSql(oModel.HHelpCode)
+                    + " HNumber='" + SqlText(oModel.HNumber)
+                    + "',HName='" + SqlText(oModel.HName)
+                    + "',HShortNumber='" + SqlText(oModel.HShortNumber)
+                    + "',HHelpCode='" + SqlText(oModel.HHelpCode)
                     + "',HLevel=" + oModel.HLevel.ToString()
                     + ",HParentID=" + oModel.HParentID.ToString()
                     + ",HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
                     + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
-                    + ",HRemark= '" + SafeSql(oModel.HRemark) + "' Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
+                    + ",HRemark= '" + SqlText(oModel.HRemark) + "' Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
 
                 // Detail lines are replaced wholesale: the existing lines are deleted and
                 // DetailColl is inserted again. An empty DetailColl therefore leaves the
@@ -137,9 +137,9 @@ namespace DAL
                     // whatever the column's default is.
                     oCn.RunProc(@"Insert into Gy_TaxMIXSub  
                                     (HTAXBENCHMARK,FTAXRATEID,FTAXBENCHMARKCORRVALUE,HTaxMixID) values(" +
-                                        "'" + SafeSql(oDetail.HTAXBENCHMARK) + "'," +
+                                        "'" + SqlText(oDetail.HTAXBENCHMARK) + "'," +
                                         oDetail.FTAXRATEID + "," +
-                                        "'" + SafeSql(oDetail.FTAXBENCHMARKCORRVALUE) + "'," +
+                                        "'" + SqlText(oDetail.FTAXBENCHMARKCORRVALUE) + "'," +
                                         oModel.HItemID + ") ");
                 }
 
@@ -167,7 +167,7 @@ namespace DAL
             try
             {
                 DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey
-                    + " Where HStopflag=0 and HNumber='" + SafeSql(sCode)
+                    + " Where HStopflag=0 and HNumber='" + SqlText(sCode)
                     + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
 
                 if (dsTmp.Tables[0].Rows.Count == 0) return false;
@@ -178,7 +178,7 @@ namespace DAL
             catch (Exception ex) { throw ex; }
         }
 
-        private static string SafeSql(object value)
+        private static string SqlText(object value)
         {
             return value == null ? "" : value.ToString().Replace("'", "''");
         }

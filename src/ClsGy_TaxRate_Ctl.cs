@@ -50,15 +50,15 @@ namespace DAL
                                 ,{6},{7},'{8}','{9}','{10}'
                                 ,GETDATE(),'{11}','','',''
                                 ,'','','',{12},{13})",
-                                SafeSql(oModel.HNumber), SafeSql(oModel.HName), oModel.HTaxRate, SafeSql(oModel.HShortNumber),
+                                SqlText(oModel.HNumber), SqlText(oModel.HName), oModel.HTaxRate, SqlText(oModel.HShortNumber),
                                 oModel.HParentID, oModel.HLevel
                                 ,
                                 oModel.HEndFlag == true ? 1 : 0,
                                 oModel.HStopflag == true ? 1 : 0,
-                                SafeSql(oModel.HRemark),
-                                SafeSql(oModel.HHelpCode),
-                                SafeSql(oModel.HUseFlag),
-                                SafeSql(oModel.HMakeEmp)
+                                SqlText(oModel.HRemark),
+                                SqlText(oModel.HHelpCode),
+                                SqlText(oModel.HUseFlag),
+                                SqlText(oModel.HMakeEmp)
                                 ,
                                 oModel.HUSEORGID,
                                 oModel.HCREATEORGID), ref ClsPub.sExeReturnInfo);
@@ -90,17 +90,17 @@ namespace DAL
                 // The modifier is recorded from oModel.HMakeEmp, so callers put the current user
                 // in HMakeEmp before modifying. HModifyTime uses the server clock.
                 oCn.RunProc("Update " + MvarItemKey + " set "
-    + " HNumber='" + SafeSql(oModel.HNumber)
-    + "',HName='" + SafeSql(oModel.HName)
+    + " HNumber='" + SqlText(oModel.HNumber)
+    + "',HName='" + SqlText(oModel.HName)
     + "',HTaxRate='" + oModel.HTaxRate.ToString() +
-    "',HShortNumber='" + SafeSql(oModel.HShortNumber)
+    "',HShortNumber='" + SqlText(oModel.HShortNumber)
     + "',HParentID=" + oModel.HParentID.ToString()
     + ",HLevel=" + oModel.HLevel.ToString()
     + ",HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
     + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
-    + ",HRemark= '" + SafeSql(oModel.HRemark)
-    + "',HHelpCode='" + SafeSql(oModel.HHelpCode)
-    + "',HModifyEmp ='" + SafeSql(oModel.HMakeEmp)
+    + ",HRemark= '" + SqlText(oModel.HRemark)
+    + "',HHelpCode='" + SqlText(oModel.HHelpCode)
+    + "',HModifyEmp ='" + SqlText(oModel.HMakeEmp)
     + "',HModifyTime   =getdate() "
     + "Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
 
@@ -130,7 +130,7 @@ namespace DAL
             {
                 // A code counts as taken only by another record that is not stopped. The current
                 // record is excluded by its ID.
-                DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SafeSql(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
+                DataSet dsTmp = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
 
                 if (dsTmp.Tables[0].Rows.Count == 0) return false;
                 oModel.HItemID = Convert.ToInt64(dsTmp.Tables[0].Rows[0]["HItemID"]);
@@ -140,7 +140,7 @@ namespace DAL
             catch (Exception ex) { throw ex; }
         }
 
-        private static string SafeSql(object value)
+        private static string SqlText(object value)
         {
             return value == null ? "" : value.ToString().Replace("'", "''");
         }

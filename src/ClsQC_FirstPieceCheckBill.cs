@@ -41,7 +41,7 @@ namespace DAL
             DetailColl = null;
         }
 
-        private static string SqlStr(object sValue)
+        private static string SqlText(object sValue)
         {
             return sValue == null ? "" : sValue.ToString().Replace("'", "''");
         }
@@ -64,8 +64,8 @@ namespace DAL
                     oCn.RunProc("Insert into QC_FirstPieceCheckBillSub_ValueGrid "
                         + " (HInterID,HEntryID,HSEQ,HInSpectResult,HInSpectValue,"
                         + "HInSpectValueB,HInSpectValueT) "
-                        + "values(" + HInterID.ToString() + "," + HEntryID.ToString() + "," + omddel.HSEQ.ToString() + ",'" + SqlStr(omddel.HInSpectResult) + "',"
-                          + omddel.HInSpectValue.ToString() + "," + omddel.HInSpectValueB.ToString() + ",'" + SqlStr(omddel.HInSpectValueT) + "') ");
+                        + "values(" + HInterID.ToString() + "," + HEntryID.ToString() + "," + omddel.HSEQ.ToString() + ",'" + SqlText(omddel.HInSpectResult) + "',"
+                          + omddel.HInSpectValue.ToString() + "," + omddel.HInSpectValueB.ToString() + ",'" + SqlText(omddel.HInSpectValueT) + "') ");
                 }
                 sReturn = "新增检验值成功！";
                 oCn.Commit();
@@ -194,7 +194,7 @@ namespace DAL
                 string sUserName = ClsPub.CurUserName;
                 string hdate1 = ClsPub.GetServerDate(-1);
                 // Runs outside a transaction as a single statement.
-                oCn.RunProc(" Update " + MvarItemKey + " set HChecker='" + SqlStr(sUserName) + "',HCheckDate='" + SqlStr(hdate1) + "' Where HInterID=" + lngBillKey.ToString());
+                oCn.RunProc(" Update " + MvarItemKey + " set HChecker='" + SqlText(sUserName) + "',HCheckDate='" + SqlText(hdate1) + "' Where HInterID=" + lngBillKey.ToString());
                 sReturn = "";
                 return true;
             }

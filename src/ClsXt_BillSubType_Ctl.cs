@@ -30,7 +30,7 @@ namespace DAL
         /// Doubles single quotes so a value can sit inside a quoted SQL literal; null becomes an
         /// empty string.
         /// </summary>
-        private static string SqlStr(object sValue)
+        private static string SqlText(object sValue)
         {
             return sValue == null ? "" : sValue.ToString().Replace("'", "''");
         }
@@ -53,9 +53,9 @@ namespace DAL
                                 values('{0}','{1}','{2}',{3},
                                 {4},{5},{6},
                                 '{7}','{8}','{9}',GETDATE(),'{10}','','',''
-                                ,'','','',{11},{12},{13},{14},'')", SqlStr(oModel.HNumber), SqlStr(oModel.HName), SqlStr(oModel.HShortNumber),
+                                ,'','','',{11},{12},{13},{14},'')", SqlText(oModel.HNumber), SqlText(oModel.HName), SqlText(oModel.HShortNumber),
                                        oModel.HParentID, oModel.HLevel,(oModel.HEndFlag ? 1 : 0), (oModel.HStopflag ? 1 : 0),
-                                       SqlStr(oModel.HRemark), SqlStr(oModel.HHelpCode), SqlStr(oModel.HUseFlag), SqlStr(oModel.HMakeEmp),
+                                       SqlText(oModel.HRemark), SqlText(oModel.HHelpCode), SqlText(oModel.HUseFlag), SqlText(oModel.HMakeEmp),
                                        oModel.HUSEORGID, oModel.HCREATEORGID, oModel.HBillType,0), ref Pub_Class.ClsPub.sExeReturnInfo);
                 //重置父节点状态                
                 oCn.RunProc("Update " + MvarItemKey + " set HEndflag=0 where HItemID=" + oModel.HParentID.ToString(), ref Pub_Class.ClsPub.sExeReturnInfo);
@@ -84,17 +84,17 @@ namespace DAL
 
                 // Numeric and flag fields go in unquoted; booleans become 1 or 0.
                 string sSql = "Update " + MvarItemKey + " set " +
-                    " HNumber='" + SqlStr(oModel.HNumber) + "'," +
-                    "HName='" + SqlStr(oModel.HName) + "'," +
-                    "HBillType='" + SqlStr(oModel.HBillType) + "'," +
-                    "HShortNumber='" + SqlStr(oModel.HShortNumber) + "'," +
+                    " HNumber='" + SqlText(oModel.HNumber) + "'," +
+                    "HName='" + SqlText(oModel.HName) + "'," +
+                    "HBillType='" + SqlText(oModel.HBillType) + "'," +
+                    "HShortNumber='" + SqlText(oModel.HShortNumber) + "'," +
                     "HParentID=" + oModel.HParentID.ToString() + "," +
                     "HLevel=" + oModel.HLevel.ToString() + "," +
                     "HEndflag=" + Convert.ToString(oModel.HEndFlag ? 1 : 0) + "," +
                     "HStopflag=" + Convert.ToString(oModel.HStopflag ? 1 : 0) + "," +
-                    "HRemark= '" + SqlStr(oModel.HRemark) + "'," +
-                    "HHelpCode='" + SqlStr(oModel.HHelpCode) + "'," +
-                    "HModifyEmp ='" + SqlStr(oModel.HMakeEmp) + "', " +
+                    "HRemark= '" + SqlText(oModel.HRemark) + "'," +
+                    "HHelpCode='" + SqlText(oModel.HHelpCode) + "'," +
+                    "HModifyEmp ='" + SqlText(oModel.HMakeEmp) + "', " +
                      "HModifyTime   =getdate() "
 
                     + " Where HItemID=" + sItemID.ToString();
@@ -125,7 +125,7 @@ namespace DAL
             try
             {
                 // Stopped records are ignored, so a stopped record's code can be reused.
-                DataSet ods = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlStr(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref Pub_Class.ClsPub.sExeReturnInfo);
+                DataSet ods = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref Pub_Class.ClsPub.sExeReturnInfo);
                 if (ods.Tables[0].Rows.Count == 0)
                     return false;
                 // On a match, oModel.HItemID is overwritten with the clashing record's ID, which
