@@ -257,7 +257,7 @@ namespace DAL
                 oCn.BeginTran();
                 // Barcodes are '#'-separated and used only for logging. They are not matched
                 // against the item ids, so the list may differ in count or order from sHItemID.
-                string[] sHBarCodeArr = sHBarCode.Split(Convert.ToChar("#"));
+                string[] sHBarCodeArr = sHBarCode.Split('#');
                 string sSQL;
                 // Voiding is a soft delete. The rows stay, flagged HStopflag=1 with who voided
                 // them and when, which lets UnCancelltion restore them later.
@@ -289,7 +289,7 @@ namespace DAL
             try
             {
                 oCn.BeginTran();
-                string[] sHBarCodeArr = sHBarCode.Split(Convert.ToChar("#"));
+                string[] sHBarCodeArr = sHBarCode.Split('#');
                 string sSQL;
 
                 // The procedure decides whether restoring is allowed. It receives the raw id list
@@ -399,7 +399,7 @@ namespace DAL
             {
                 oCn.BeginTran();
 
-                string[] sHBarCodeArr = sHBarCode.Split(Convert.ToChar("#"));
+                string[] sHBarCodeArr = sHBarCode.Split('#');
 
                 // The whole id list and the whole '#'-separated barcode string are checked by one
                 // procedure call, so a single refusal blocks the entire batch.
@@ -448,7 +448,7 @@ namespace DAL
         public bool Set_CheckPrintQty_SD(long HInterID, long PrintQty, ref string sReturn)
         {
             DataSet ds; 
-            string HBarCode = "";
+            string sBarCodes = "";
             // stuff(... for xml path('')) joins the matching barcodes into one string and removes
             // the leading comma. For example, ",A1,B2" becomes "A1,B2". Only unique-type barcodes
             // whose count is at or above PrintQty are returned.
@@ -463,10 +463,10 @@ namespace DAL
             }
             else
             {
-                HBarCode = ClsPub.isStrNull(ds.Tables[0].Rows[0][0]);
+                sBarCodes = ClsPub.isStrNull(ds.Tables[0].Rows[0][0]);
                 // When no barcode matches, the aggregate is NULL, which becomes an empty string
                 // here, so an empty string means printing is allowed.
-                if (HBarCode == "")
+                if (sBarCodes == "")
                 {
                     sReturn = "正常！";
                     return false;
@@ -475,7 +475,7 @@ namespace DAL
                 {
                     // sReturn lists every barcode over the limit, and the quoted count is the
                     // limit PrintQty, not each barcode's actual count.
-                    sReturn = "条码编号：" + ClsPub.isStrNull(ds.Tables[0].Rows[0][0]) + "，已打印" + PrintQty.ToString() + " 次，不允许再次预览打印！";
+                    sReturn = "条码编号：" + sBarCodes + "，已打印" + PrintQty.ToString() + " 次，不允许再次预览打印！";
                     return true;
                 }
             }
@@ -484,7 +484,7 @@ namespace DAL
         public bool Set_CheckPrintQty(string sBarCodeItemID, long PrintQty, ref string sReturn)
         {
             DataSet ds;
-            string HBarCode = "";
+            string sBarCodes = "";
             // This is the same check as Set_CheckPrintQty_SD, but selected by a comma-separated
             // HItemID list instead of a single HInterID. A malformed id throws from the list
             // parser.
@@ -497,15 +497,15 @@ namespace DAL
             }
             else
             {
-                HBarCode = ClsPub.isStrNull(ds.Tables[0].Rows[0][0]);
-                if (HBarCode == "")
+                sBarCodes = ClsPub.isStrNull(ds.Tables[0].Rows[0][0]);
+                if (sBarCodes == "")
                 {
                     sReturn = "正常！";
                     return false;
                 }
                 else
                 {
-                    sReturn = "条码编号：" + ClsPub.isStrNull(ds.Tables[0].Rows[0][0]) + "，已打印" + PrintQty.ToString() + " 次，不允许再次预览打印！";
+                    sReturn = "条码编号：" + sBarCodes + "，已打印" + PrintQty.ToString() + " 次，不允许再次预览打印！";
                     return true;
                 }
             }

@@ -63,8 +63,8 @@ namespace DAL
                                 ,GETDATE(),'{10}','','',''
                                 ,'','','',{11},{12})", 
                                 SqlText(oModel.HNumber), SqlText(oModel.HName), SqlText(oModel.HShortNumber), oModel.HParentID, oModel.HLevel
-                                , oModel.HEndFlag ? 1 : 0, oModel.HStopflag ? 1 : 0, SqlText(oModel.HRemark), SqlText(oModel.HHelpCode), SqlText(Convert.ToString(oModel.HUseFlag))
-                                , SqlText(Convert.ToString(oModel.HMakeEmp)), oModel.HUSEORGID, oModel.HCREATEORGID)
+                                , oModel.HEndFlag ? 1 : 0, oModel.HStopflag ? 1 : 0, SqlText(oModel.HRemark), SqlText(oModel.HHelpCode), SqlText(oModel.HUseFlag)
+                                , SqlText(oModel.HMakeEmp), oModel.HUSEORGID, oModel.HCREATEORGID)
                                 , ref ClsPub.sExeReturnInfo);
 
                 //修改父节点为非末级
@@ -92,7 +92,7 @@ namespace DAL
             {
                 oCn.BeginTran();
 
-                oCn.RunProc("Update " + MvarItemKey + " set  HNumber='" + SqlText(oModel.HNumber) + "',HName='" + SqlText(oModel.HName) + "',HShortNumber='" + SqlText(oModel.HShortNumber) + "',HParentID=" + oModel.HParentID.ToString() + ",HLevel=" + oModel.HLevel.ToString() + ",HEndflag=" + Convert.ToString((oModel.HEndFlag ? 1 : 0)) + ",HStopflag=" + Convert.ToString((oModel.HStopflag ? 1 : 0)) + ",HRemark= '" + SqlText(oModel.HRemark) + "',HHelpCode='" + SqlText(oModel.HHelpCode) + "',HModifyEmp ='" + SqlText(Convert.ToString(oModel.HMakeEmp)) + "',HModifyTime   =getdate() Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
+                oCn.RunProc("Update " + MvarItemKey + " set  HNumber='" + SqlText(oModel.HNumber) + "',HName='" + SqlText(oModel.HName) + "',HShortNumber='" + SqlText(oModel.HShortNumber) + "',HParentID=" + oModel.HParentID.ToString() + ",HLevel=" + oModel.HLevel.ToString() + ",HEndflag=" + Convert.ToString(oModel.HEndFlag ? 1 : 0) + ",HStopflag=" + Convert.ToString(oModel.HStopflag ? 1 : 0) + ",HRemark= '" + SqlText(oModel.HRemark) + "',HHelpCode='" + SqlText(oModel.HHelpCode) + "',HModifyEmp ='" + SqlText(oModel.HMakeEmp) + "',HModifyTime   =getdate() Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
                 //修改父节点为非末级
                 oCn.RunProc("Update " + MvarItemKey + " set HEndflag=0 where HItemID=" + oModel.HParentID.ToString(), ref ClsPub.sExeReturnInfo);
 

@@ -41,7 +41,7 @@ namespace DAL
                 // depends on the current culture and SQL must be able to parse it.
                 oCn.RunProc("Insert into " + MvarItemKey + "  "
                     + " (HNumber,HName,HHelpCode,HShortNumber,HParentID,HLevel,HEndFlag,HStopflag,HFactoryDayOffDate,HNoFactoryDayOffDate,HRemark) "
-                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HHelpCode) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + oModel.HFactoryDayOffDate.ToString() + "','" + oModel.HNoFactoryDayOffDate.ToString() + "','" + SqlText(oModel.HRemark) + "')", ref ClsPub.sExeReturnInfo);
+                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HHelpCode) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag ? 1 : 0) + ",'" + oModel.HFactoryDayOffDate.ToString() + "','" + oModel.HNoFactoryDayOffDate.ToString() + "','" + SqlText(oModel.HRemark) + "')", ref ClsPub.sExeReturnInfo);
 
                 oCn.RunProc("Update " + MvarItemKey + " set HEndflag=0 where HItemID=" + oModel.HParentID.ToString(), ref ClsPub.sExeReturnInfo);
 
@@ -77,8 +77,8 @@ namespace DAL
                     + ",HParentID=" + oModel.HParentID.ToString()
                     + ",HFactoryDayOffDate='" + oModel.HFactoryDayOffDate.ToString()
                     + "',HNoFactoryDayOffDate='" + oModel.HNoFactoryDayOffDate.ToString()
-                    + "',HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
-                    + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
+                    + "',HEndflag=" + Convert.ToString(oModel.HEndFlag ? 1 : 0)
+                    + ",HStopflag=" + Convert.ToString(oModel.HStopflag ? 1 : 0)
                     + ",HRemark= '" + SqlText(oModel.HRemark) + "' Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
 
                 // The caller must set HOldNumber to the code before the edit. Both codes are

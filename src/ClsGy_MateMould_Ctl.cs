@@ -155,9 +155,9 @@ namespace DAL
                             + ",'" + (omodelEntry.HRemark ?? "").Replace("'", "''") + "'"
                             + ",'" + (omodelEntry.HMaker ?? "").Replace("'", "''") + "'"
                             + ",'" + (omodelEntry.HMakeDate ?? "").Replace("'", "''") + "'"
-                            + ",'" + 1 + "'"
-                             + ",'" + 1 + "'"
-                              + ",'" + 1 + "'"
+                            + ",'1'"
+                             + ",'1'"
+                              + ",'1'"
                             + ") ");
                 }
                 //提交数据
@@ -221,7 +221,7 @@ namespace DAL
             try
             {
                 //创建表结构=选定表结构
-                DataSet rdsDetail = new DataSet();
+                DataSet rdsDetail;
                 //得到查询结果
 
                 rdsDetail = oCn.RunProcReturn("Select * from Gy_MateMouldInfo "

@@ -44,7 +44,7 @@ namespace DAL
 
                 oCn.RunProc("Insert into " + MvarItemKey + "  "
                     + " (HNumber,HName,HHelpCode,HShortNumber,HParentID,HLevel,HEndFlag,HStopflag,HRemark,HUseFlag,HUSEORGID,HCREATEORGID,HPERSONID,HPOSTID,HFIRSTCARDID,HDEPTID,HSTAFFNUMBER) "
-                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HHelpCode) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + SqlText(oModel.HRemark) + "','" + SqlText(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + "," + oModel.HPERSONID.ToString() + "," + oModel.HPOSTID.ToString() + "," + oModel.HFIRSTCARDID.ToString() + "," + oModel.HDEPTID.ToString() + ",'" + SqlText(oModel.HSTAFFNUMBER) + "')", ref ClsPub.sExeReturnInfo);
+                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HHelpCode) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag ? 1 : 0) + ",'" + SqlText(oModel.HRemark) + "','" + SqlText(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + "," + oModel.HPERSONID.ToString() + "," + oModel.HPOSTID.ToString() + "," + oModel.HFIRSTCARDID.ToString() + "," + oModel.HDEPTID.ToString() + ",'" + SqlText(oModel.HSTAFFNUMBER) + "')", ref ClsPub.sExeReturnInfo);
 
                 // The parent now has a child, so it is marked as not an end node. When HParentID
                 // is 0, or matches no row, nothing is updated.
@@ -82,8 +82,8 @@ namespace DAL
                     + "',HHelpCode='" + SqlText(oModel.HHelpCode)
                     + "',HLevel=" + oModel.HLevel.ToString()
                     + ",HParentID=" + oModel.HParentID.ToString()
-                    + ",HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
-                    + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
+                    + ",HEndflag=" + Convert.ToString(oModel.HEndFlag ? 1 : 0)
+                    + ",HStopflag=" + Convert.ToString(oModel.HStopflag ? 1 : 0)
                     + ",HRemark= '" + SqlText(oModel.HRemark) + "',HDEPTID=" + oModel.HDEPTID.ToString() + " Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
 
                 // Runs after the row update so the new parent, not the old one, is flagged as a

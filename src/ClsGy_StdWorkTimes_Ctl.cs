@@ -194,7 +194,7 @@ namespace DAL
             try
             {
                 //创建表结构=选定表结构
-                DataSet rdsDetail = new DataSet();
+                DataSet rdsDetail;
                 //得到查询结果
 
                 rdsDetail = oCn.RunProcReturn("Select * from Gy_StdWorkTimes "
@@ -216,7 +216,7 @@ namespace DAL
                     omodelEntry.HMakeDate = ClsPub.isStrNull(rdsDetail.Tables[0].Rows[i]["HMakeDate"]);
                     // Only the stored text "1" counts as stopped. Any other value, including NULL,
                     // reads as false.
-                    omodelEntry.HStopflag = rdsDetail.Tables[0].Rows[i]["HStopflag"].ToString() == "1" ? true : false;
+                    omodelEntry.HStopflag = rdsDetail.Tables[0].Rows[i]["HStopflag"].ToString() == "1";
                     omodelEntry.HUSEORGID = ClsPub.isLong(rdsDetail.Tables[0].Rows[i]["HUSEORGID"]);
 
                     DetailColl.Add(omodelEntry);

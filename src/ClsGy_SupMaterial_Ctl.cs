@@ -202,7 +202,7 @@ namespace DAL
             try
             {
                 //创建表结构=选定表结构
-                DataSet rdsDetail = new DataSet();
+                DataSet rdsDetail;
                 //得到查询结果
 
                 rdsDetail = oCn.RunProcReturn("Select * from Gy_StdMinPickQty "

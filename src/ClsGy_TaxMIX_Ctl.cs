@@ -44,7 +44,7 @@ namespace DAL
                 // text format follows the current culture.
                 oCn.RunProc("Insert into Gy_TaxMIXMain "
                     + " (HNumber,HName,HShortNumber,HParentID,HLevel,HEndFlag,HStopflag,HRemark,HUseFlag,HUSEORGID,HCREATEORGID,HMakeEmp,HMakeTime,HCheckEmp,HModifyEmp,HStopEmp) "
-                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag == true ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag == true ? 1 : 0) + ",'" + SqlText(oModel.HRemark) + "','" + SqlText(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + ",'" + SqlText(oModel.HMakeEmp) + "','" + DateTime.Now.ToString() + "','" + SqlText(oModel.HCheckEmp) + "','" + SqlText(oModel.HModifyEmp) + "','" + SqlText(oModel.HStopEmp) + "')", ref ClsPub.sExeReturnInfo);
+                    + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag ? 1 : 0) + ",'" + SqlText(oModel.HRemark) + "','" + SqlText(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + ",'" + SqlText(oModel.HMakeEmp) + "','" + DateTime.Now.ToString() + "','" + SqlText(oModel.HCheckEmp) + "','" + SqlText(oModel.HModifyEmp) + "','" + SqlText(oModel.HStopEmp) + "')", ref ClsPub.sExeReturnInfo);
                 DataSet dsTemp;
 
                 long lHItemID = 0;
@@ -122,8 +122,8 @@ namespace DAL
                     + "',HHelpCode='" + SqlText(oModel.HHelpCode)
                     + "',HLevel=" + oModel.HLevel.ToString()
                     + ",HParentID=" + oModel.HParentID.ToString()
-                    + ",HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
-                    + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
+                    + ",HEndflag=" + Convert.ToString(oModel.HEndFlag ? 1 : 0)
+                    + ",HStopflag=" + Convert.ToString(oModel.HStopflag ? 1 : 0)
                     + ",HRemark= '" + SqlText(oModel.HRemark) + "' Where HItemID=" + sItemID.ToString(), ref ClsPub.sExeReturnInfo);
 
                 // Detail lines are replaced wholesale: the existing lines are deleted and

@@ -53,8 +53,8 @@ namespace DAL
                                 SqlText(oModel.HNumber), SqlText(oModel.HName), oModel.HTaxRate, SqlText(oModel.HShortNumber),
                                 oModel.HParentID, oModel.HLevel
                                 ,
-                                oModel.HEndFlag == true ? 1 : 0,
-                                oModel.HStopflag == true ? 1 : 0,
+                                oModel.HEndFlag ? 1 : 0,
+                                oModel.HStopflag ? 1 : 0,
                                 SqlText(oModel.HRemark),
                                 SqlText(oModel.HHelpCode),
                                 SqlText(oModel.HUseFlag),
@@ -96,8 +96,8 @@ namespace DAL
     "',HShortNumber='" + SqlText(oModel.HShortNumber)
     + "',HParentID=" + oModel.HParentID.ToString()
     + ",HLevel=" + oModel.HLevel.ToString()
-    + ",HEndflag=" + Convert.ToString(oModel.HEndFlag == true ? 1 : 0)
-    + ",HStopflag=" + Convert.ToString(oModel.HStopflag == true ? 1 : 0)
+    + ",HEndflag=" + Convert.ToString(oModel.HEndFlag ? 1 : 0)
+    + ",HStopflag=" + Convert.ToString(oModel.HStopflag ? 1 : 0)
     + ",HRemark= '" + SqlText(oModel.HRemark)
     + "',HHelpCode='" + SqlText(oModel.HHelpCode)
     + "',HModifyEmp ='" + SqlText(oModel.HMakeEmp)
