@@ -117,27 +117,27 @@ namespace DAL
                 foreach (ClsGy_MateMould_Model omodelEntry in DetailColl)
                 {
                     //得到interid内码
-                    DataSet rds1;
+                    DataSet rdsInterID;
                     // The value stays 1 when the table is empty or the maximum is NULL or 0. For
                     // example, a maximum of 41 gives 42.
                     Int64 mInterID = 1;
                     // The next number is read as MAX plus one inside the open transaction, so rows
                     // inserted earlier in this loop are counted.
-                    rds1 = oCn.RunProcReturn("select MAX(HInterID) HInterID from Gy_MateMouldInfo", "Gy_MateMouldInfo");
-                    if (rds1.Tables[0].Rows.Count != 0 && ClsPub.isLong(rds1.Tables[0].Rows[0]["HInterID"].ToString()) != 0)
+                    rdsInterID = oCn.RunProcReturn("select MAX(HInterID) HInterID from Gy_MateMouldInfo", "Gy_MateMouldInfo");
+                    if (rdsInterID.Tables[0].Rows.Count != 0 && ClsPub.isLong(rdsInterID.Tables[0].Rows[0]["HInterID"].ToString()) != 0)
                     {
-                        mInterID = ClsPub.isLong(rds1.Tables[0].Rows[0]["HInterID"].ToString());
+                        mInterID = ClsPub.isLong(rdsInterID.Tables[0].Rows[0]["HInterID"].ToString());
                         mInterID = mInterID + 1;
                     }
                     //得到自动entryid
-                    DataSet rds;
+                    DataSet rdsEntryID;
                     // HEntryID is numbered across the whole table in the same way as HInterID, not
                     // per HInterID.
                     Int64 mEntryID = 1;
-                    rds = oCn.RunProcReturn("select MAX(HEntryID) HEntryID from Gy_MateMouldInfo", "Gy_MateMouldInfo");
-                    if (rds.Tables[0].Rows.Count != 0 && ClsPub.isLong(rds.Tables[0].Rows[0]["HEntryID"].ToString()) != 0)
+                    rdsEntryID = oCn.RunProcReturn("select MAX(HEntryID) HEntryID from Gy_MateMouldInfo", "Gy_MateMouldInfo");
+                    if (rdsEntryID.Tables[0].Rows.Count != 0 && ClsPub.isLong(rdsEntryID.Tables[0].Rows[0]["HEntryID"].ToString()) != 0)
                     {
-                        mEntryID = ClsPub.isLong(rds.Tables[0].Rows[0]["HEntryID"].ToString());
+                        mEntryID = ClsPub.isLong(rdsEntryID.Tables[0].Rows[0]["HEntryID"].ToString());
                         mEntryID = mEntryID + 1;
                     }
 

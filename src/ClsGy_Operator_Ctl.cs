@@ -102,16 +102,16 @@ namespace DAL
         {
             try
             {
-                DataSet sDs = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
+                DataSet ds = oCn.RunProcReturn("Select * from " + MvarItemKey + " Where HStopflag=0 and HNumber='" + SqlText(sCode) + "' and HItemID<>" + sItemID.ToString(), MvarItemKey, ref ClsPub.sExeReturnInfo);
 
-                if (sDs.Tables[0].Rows.Count == 0)
+                if (ds.Tables[0].Rows.Count == 0)
                 {
                     return false;
                 }
 
 
                 // On a match, the first matching row's HItemID overwrites oModel.HItemID.
-                oModel.HItemID = Convert.ToInt64(sDs.Tables[0].Rows[0]["HItemID"]);
+                oModel.HItemID = Convert.ToInt64(ds.Tables[0].Rows[0]["HItemID"]);
                 return true;
             }
             catch (Exception ex)

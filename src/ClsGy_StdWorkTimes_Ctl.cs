@@ -151,7 +151,7 @@ namespace DAL
                 foreach (ClsGy_StdWorkTimes_Model omodelEntry in DetailColl)
                 {
 
-                    string sqlU1 = "Update Gy_StdWorkTimes set HMaterID="
+                    string sSQL = "Update Gy_StdWorkTimes set HMaterID="
                       + omodelEntry.HMaterID.ToString()
                       + ",HProcID=" + omodelEntry.HProcID.ToString()
                        + ",HStdWorkTimes=" + omodelEntry.HStdWorkTimes.ToString()
@@ -166,7 +166,7 @@ namespace DAL
                              + ",HStdPric=" + omodelEntry.HStdPric.ToString()
                          + " where HItemID=" + sItemID.ToString();
                     //执行sql语句
-                    oCn.RunProc(sqlU1);
+                    oCn.RunProc(sSQL);
                 }
                 //提交数据
                 oCn.Commit();

@@ -104,24 +104,24 @@ namespace DAL
                 foreach (ClsGy_SupMaterial_Model omodelEntry in DetailColl)
                 {
                     //得到interid内码
-                    DataSet rds1;
+                    DataSet rdsInterID;
                     // HInterID is 1 for an empty table or a 0 or NULL maximum, and otherwise MAX
                     // plus one. For example, 9 gives 10.
                     Int64 mInterID = 1;
-                    rds1 = oCn.RunProcReturn("select MAX(HInterID) HInterID from Gy_StdMinPickQty", "Gy_StdMinPickQty");
-                    if (rds1.Tables[0].Rows.Count != 0 && ClsPub.isLong(rds1.Tables[0].Rows[0]["HInterID"].ToString()) != 0)
+                    rdsInterID = oCn.RunProcReturn("select MAX(HInterID) HInterID from Gy_StdMinPickQty", "Gy_StdMinPickQty");
+                    if (rdsInterID.Tables[0].Rows.Count != 0 && ClsPub.isLong(rdsInterID.Tables[0].Rows[0]["HInterID"].ToString()) != 0)
                     {
-                        mInterID = ClsPub.isLong(rds1.Tables[0].Rows[0]["HInterID"].ToString());
+                        mInterID = ClsPub.isLong(rdsInterID.Tables[0].Rows[0]["HInterID"].ToString());
                         mInterID = mInterID + 1;
                     }
                     //得到自动entryid
-                    DataSet rds;
+                    DataSet rdsEntryID;
                     // HEntryID is numbered across the whole table, just like HInterID.
                     Int64 mEntryID = 1;
-                    rds = oCn.RunProcReturn("select MAX(HEntryID) HEntryID from Gy_StdMinPickQty", "Gy_StdMinPickQty");
-                    if (rds.Tables[0].Rows.Count != 0 && ClsPub.isLong(rds.Tables[0].Rows[0]["HEntryID"].ToString()) != 0)
+                    rdsEntryID = oCn.RunProcReturn("select MAX(HEntryID) HEntryID from Gy_StdMinPickQty", "Gy_StdMinPickQty");
+                    if (rdsEntryID.Tables[0].Rows.Count != 0 && ClsPub.isLong(rdsEntryID.Tables[0].Rows[0]["HEntryID"].ToString()) != 0)
                     {
-                        mEntryID = ClsPub.isLong(rds.Tables[0].Rows[0]["HEntryID"].ToString());
+                        mEntryID = ClsPub.isLong(rdsEntryID.Tables[0].Rows[0]["HEntryID"].ToString());
                         mEntryID = mEntryID + 1;
                     }
 

@@ -45,21 +45,21 @@ namespace DAL
                 oCn.RunProc("Insert into Gy_TaxMIXMain "
                     + " (HNumber,HName,HShortNumber,HParentID,HLevel,HEndFlag,HStopflag,HRemark,HUseFlag,HUSEORGID,HCREATEORGID,HMakeEmp,HMakeTime,HCheckEmp,HModifyEmp,HStopEmp) "
                     + " Values('" + SqlText(oModel.HNumber) + "','" + SqlText(oModel.HName) + "','" + SqlText(oModel.HShortNumber) + "'," + oModel.HParentID.ToString() + "," + oModel.HLevel.ToString() + "," + Convert.ToString(oModel.HEndFlag ? 1 : 0) + "," + Convert.ToString(oModel.HStopflag ? 1 : 0) + ",'" + SqlText(oModel.HRemark) + "','" + SqlText(oModel.HUseFlag) + "'," + oModel.HUSEORGID.ToString() + "," + oModel.HCREATEORGID.ToString() + ",'" + SqlText(oModel.HMakeEmp) + "','" + DateTime.Now.ToString() + "','" + SqlText(oModel.HCheckEmp) + "','" + SqlText(oModel.HModifyEmp) + "','" + SqlText(oModel.HStopEmp) + "')", ref ClsPub.sExeReturnInfo);
-                DataSet dsTemp;
+                DataSet dsItemID;
 
                 long lHItemID = 0;
 
                 // The new header's ID is read back as the identity this connection just inserted,
                 // so another session's header can't be taken for it.
-                dsTemp = oCn.RunProcReturn("select @@IDENTITY HItemID", "Gy_TaxMIXMain");
+                dsItemID = oCn.RunProcReturn("select @@IDENTITY HItemID", "Gy_TaxMIXMain");
 
-                if (dsTemp.Tables[0].Rows.Count != 0)
+                if (dsItemID.Tables[0].Rows.Count != 0)
                 {
                     // A zero or unparsable result leaves lHItemID at 0, so the detail lines would
                     // be stored against combination 0.
-                    if (ClsPub.isLong(dsTemp.Tables[0].Rows[0]["HItemID"].ToString()) != 0)
+                    if (ClsPub.isLong(dsItemID.Tables[0].Rows[0]["HItemID"].ToString()) != 0)
                     {
-                        lHItemID = ClsPub.isLong(dsTemp.Tables[0].Rows[0]["HItemID"].ToString());
+                        lHItemID = ClsPub.isLong(dsItemID.Tables[0].Rows[0]["HItemID"].ToString());
                     }
                 }
 
@@ -67,18 +67,18 @@ namespace DAL
                 {
 
 
-                    DataSet dsTemp1;
+                    DataSet dsEntryID;
 
                     long lHEntryID = 0;
 
                     // The next entry ID is worked out per line, inside the same transaction, so
                     // each insert sees the one before it. For example, if the highest HEntryID is
                     // 41, the first line gets 42 and the second gets 43.
-                    dsTemp1 = oCn.RunProcReturn("select MAX(HEntryID) HEntryID from Gy_TaxMIXSub", "Gy_TaxMIXSub");
+                    dsEntryID = oCn.RunProcReturn("select MAX(HEntryID) HEntryID from Gy_TaxMIXSub", "Gy_TaxMIXSub");
 
-                    if (dsTemp1.Tables[0].Rows.Count != 0)
+                    if (dsEntryID.Tables[0].Rows.Count != 0)
                     {
-                        lHEntryID = ClsPub.isLong(dsTemp1.Tables[0].Rows[0]["HEntryID"].ToString()) + 1;
+                        lHEntryID = ClsPub.isLong(dsEntryID.Tables[0].Rows[0]["HEntryID"].ToString()) + 1;
                     }
 
                     // This insert passes no return-info argument, unlike the header statements.

@@ -94,26 +94,26 @@ namespace DAL
                 DetailColl.Clear();
                 for (int i = 0; i < odata.Tables[0].Rows.Count; ++i)
                 {
-                    Model.ClsPay_AbsentBillSub o2 = new Model.ClsPay_AbsentBillSub();
-                    o2.HInterID = ClsPub.isLong(odata.Tables[0].Rows[i]["HInterID"]);
-                    o2.HEntryID = ClsPub.isLong(odata.Tables[0].Rows[i]["HEntryID"]);
-                    o2.HSourceInterID = ClsPub.isLong(odata.Tables[0].Rows[i]["HSourceInterID"]);
-                    o2.HSourceEntryID = ClsPub.isLong(odata.Tables[0].Rows[i]["HSourceEntryID"]);
-                    o2.HSourceBillType = odata.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
-                    o2.HSourceBillNo = odata.Tables[0].Rows[i]["HSourceBillNo"].ToString().Trim();
-                    o2.HRelationQty =  ClsPub.isDoule(odata.Tables[0].Rows[i]["HRelationQty"]);
-                    o2.HRelationMoney = ClsPub.isDoule(odata.Tables[0].Rows[i]["HRelationMoney"]);
-                    o2.HCloseMan = ClsPub.isStrNull(odata.Tables[0].Rows[i]["HCloseMan"]);
-                    o2.HCloseType = ClsPub.isBool(odata.Tables[0].Rows[i]["HCloseType"]);
-                    o2.HEntryCloseDate = ClsPub.isDate(odata.Tables[0].Rows[i]["HEntryCloseDate"]);
-                    o2.HRemark = odata.Tables[0].Rows[i]["HRemark"].ToString().Trim();
+                    Model.ClsPay_AbsentBillSub omodelSub = new Model.ClsPay_AbsentBillSub();
+                    omodelSub.HInterID = ClsPub.isLong(odata.Tables[0].Rows[i]["HInterID"]);
+                    omodelSub.HEntryID = ClsPub.isLong(odata.Tables[0].Rows[i]["HEntryID"]);
+                    omodelSub.HSourceInterID = ClsPub.isLong(odata.Tables[0].Rows[i]["HSourceInterID"]);
+                    omodelSub.HSourceEntryID = ClsPub.isLong(odata.Tables[0].Rows[i]["HSourceEntryID"]);
+                    omodelSub.HSourceBillType = odata.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
+                    omodelSub.HSourceBillNo = odata.Tables[0].Rows[i]["HSourceBillNo"].ToString().Trim();
+                    omodelSub.HRelationQty =  ClsPub.isDoule(odata.Tables[0].Rows[i]["HRelationQty"]);
+                    omodelSub.HRelationMoney = ClsPub.isDoule(odata.Tables[0].Rows[i]["HRelationMoney"]);
+                    omodelSub.HCloseMan = ClsPub.isStrNull(odata.Tables[0].Rows[i]["HCloseMan"]);
+                    omodelSub.HCloseType = ClsPub.isBool(odata.Tables[0].Rows[i]["HCloseType"]);
+                    omodelSub.HEntryCloseDate = ClsPub.isDate(odata.Tables[0].Rows[i]["HEntryCloseDate"]);
+                    omodelSub.HRemark = odata.Tables[0].Rows[i]["HRemark"].ToString().Trim();
 
-                    o2.HEmpID = ClsPub.isLong(odata.Tables[0].Rows[i]["HEmpID"]);
-                    o2.HShiftsID = ClsPub.isLong(odata.Tables[0].Rows[i]["HShiftsID"]);
-                    o2.HBTimes = ClsPub.isDate(odata.Tables[0].Rows[i]["HBTimes"]);
-                    o2.HETimes = ClsPub.isDate(odata.Tables[0].Rows[i]["HETimes"]);
-                    o2.HAbsentDays = ClsPub.isLong(odata.Tables[0].Rows[i]["HAbsentDays"]);
-                    DetailColl.Add(o2);
+                    omodelSub.HEmpID = ClsPub.isLong(odata.Tables[0].Rows[i]["HEmpID"]);
+                    omodelSub.HShiftsID = ClsPub.isLong(odata.Tables[0].Rows[i]["HShiftsID"]);
+                    omodelSub.HBTimes = ClsPub.isDate(odata.Tables[0].Rows[i]["HBTimes"]);
+                    omodelSub.HETimes = ClsPub.isDate(odata.Tables[0].Rows[i]["HETimes"]);
+                    omodelSub.HAbsentDays = ClsPub.isLong(odata.Tables[0].Rows[i]["HAbsentDays"]);
+                    DetailColl.Add(omodelSub);
                 }
                 sReturn = "显示单据成功！";
                 return true;
@@ -137,10 +137,10 @@ namespace DAL
 	       {	        
                  oCn.BeginTran();
                  string sUserName = ClsPub.CurUserName;
-                 string sdata = ClsPub.GetServerDate(-1);
+                 string sCheckDate = ClsPub.GetServerDate(-1);
                 // Single quotes are doubled so a user name containing an apostrophe stays inside
                 // the SQL literal. A null name is written as an empty string.
-                oCn.RunProc(" Update Pay_AbsentBillMain set HChecker='" + (sUserName ?? "").Replace("'", "''") + "',HCheckDate='" + sdata + "' Where HInterID=" + lngBillKey.ToString());
+                oCn.RunProc(" Update Pay_AbsentBillMain set HChecker='" + (sUserName ?? "").Replace("'", "''") + "',HCheckDate='" + sCheckDate + "' Where HInterID=" + lngBillKey.ToString());
    
                 // This runs after the header update, so the procedure sees the bill already
                 // stamped. The two statements are sent as separate calls in one transaction.

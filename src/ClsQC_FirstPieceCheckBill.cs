@@ -57,15 +57,15 @@ namespace DAL
                 oCn.BeginTran();
                 //删除原有的
                 oCn.RunProc("delete from QC_FirstPieceCheckBillSub_ValueGrid where HInterID = " + HInterID.ToString() + " and HEntryID = " + HEntryID.ToString());
-                foreach (ClsQC_FirstPieceCheckBillSub_ValueGrid omddel in this.DetailColl_Value)//循环一行
+                foreach (ClsQC_FirstPieceCheckBillSub_ValueGrid omodelValue in this.DetailColl_Value)//循环一行
                 {
                     // HInSpectValue and HInSpectValueB go in unquoted as numeric text; the result
                     // and the text value are quoted and escaped.
                     oCn.RunProc("Insert into QC_FirstPieceCheckBillSub_ValueGrid "
                         + " (HInterID,HEntryID,HSEQ,HInSpectResult,HInSpectValue,"
                         + "HInSpectValueB,HInSpectValueT) "
-                        + "values(" + HInterID.ToString() + "," + HEntryID.ToString() + "," + omddel.HSEQ.ToString() + ",'" + SqlText(omddel.HInSpectResult) + "',"
-                          + omddel.HInSpectValue.ToString() + "," + omddel.HInSpectValueB.ToString() + ",'" + SqlText(omddel.HInSpectValueT) + "') ");
+                        + "values(" + HInterID.ToString() + "," + HEntryID.ToString() + "," + omodelValue.HSEQ.ToString() + ",'" + SqlText(omodelValue.HInSpectResult) + "',"
+                          + omodelValue.HInSpectValue.ToString() + "," + omodelValue.HInSpectValueB.ToString() + ",'" + SqlText(omodelValue.HInSpectValueT) + "') ");
                 }
                 sReturn = "新增检验值成功！";
                 oCn.Commit();
@@ -142,33 +142,32 @@ namespace DAL
                 DetailColl.Clear();//清掉子表
                 for (int i = 0; i < ods.Tables[0].Rows.Count; i++)
                 {
-                    // This local omodel hides the main model field inside the loop.
-                    ClsQC_FirstPieceCheckBillSub omodel = new ClsQC_FirstPieceCheckBillSub();
-                    omodel.HInterID = ClsPub.isLong(ods.Tables[0].Rows[i]["HInterID"]);
-                    omodel.HBillNo_bak = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HBillNo_bak"]);
-                    omodel.HEntryID = ClsPub.isLong(ods.Tables[0].Rows[i]["HEntryID"]);
-                    omodel.HCloseMan = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HCloseMan"]);
-                    omodel.HEntryCloseDate = ClsPub.isDate(ods.Tables[0].Rows[i]["HEntryCloseDate"]);
-                    omodel.HCloseType = ClsPub.isBool(ods.Tables[0].Rows[i]["HCloseType"]);
-                    omodel.HRemark = ods.Tables[0].Rows[i]["HRemark"].ToString().Trim();
-                    omodel.HSourceInterID = ClsPub.isLong(ods.Tables[0].Rows[i]["HSourceInterID"]);
-                    omodel.HSourceEntryID = ClsPub.isLong(ods.Tables[0].Rows[i]["HSourceEntryID"]);
-                    omodel.HSourceBillType = ods.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
-                    omodel.HSourceBillNo = ods.Tables[0].Rows[i]["HSourceBillNo"].ToString().Trim();
-                    omodel.HRelationQty = ClsPub.isDoule(ods.Tables[0].Rows[i]["HRelationQty"]);
-                    omodel.HRelationMoney = ClsPub.isDoule(ods.Tables[0].Rows[i]["HRelationMoney"]);
-                    omodel.HQCCheckItemID = ClsPub.isLong(ods.Tables[0].Rows[i]["HQCCheckItemID"]);
-                    omodel.HQCStd = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HQCStd"]);
-                    omodel.HUnit = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HUnit"]);
-                    omodel.HQCNote = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HQCNote"]);
-                    omodel.HResult = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HResult"]);
+                    ClsQC_FirstPieceCheckBillSub omodelSub = new ClsQC_FirstPieceCheckBillSub();
+                    omodelSub.HInterID = ClsPub.isLong(ods.Tables[0].Rows[i]["HInterID"]);
+                    omodelSub.HBillNo_bak = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HBillNo_bak"]);
+                    omodelSub.HEntryID = ClsPub.isLong(ods.Tables[0].Rows[i]["HEntryID"]);
+                    omodelSub.HCloseMan = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HCloseMan"]);
+                    omodelSub.HEntryCloseDate = ClsPub.isDate(ods.Tables[0].Rows[i]["HEntryCloseDate"]);
+                    omodelSub.HCloseType = ClsPub.isBool(ods.Tables[0].Rows[i]["HCloseType"]);
+                    omodelSub.HRemark = ods.Tables[0].Rows[i]["HRemark"].ToString().Trim();
+                    omodelSub.HSourceInterID = ClsPub.isLong(ods.Tables[0].Rows[i]["HSourceInterID"]);
+                    omodelSub.HSourceEntryID = ClsPub.isLong(ods.Tables[0].Rows[i]["HSourceEntryID"]);
+                    omodelSub.HSourceBillType = ods.Tables[0].Rows[i]["HSourceBillType"].ToString().Trim();
+                    omodelSub.HSourceBillNo = ods.Tables[0].Rows[i]["HSourceBillNo"].ToString().Trim();
+                    omodelSub.HRelationQty = ClsPub.isDoule(ods.Tables[0].Rows[i]["HRelationQty"]);
+                    omodelSub.HRelationMoney = ClsPub.isDoule(ods.Tables[0].Rows[i]["HRelationMoney"]);
+                    omodelSub.HQCCheckItemID = ClsPub.isLong(ods.Tables[0].Rows[i]["HQCCheckItemID"]);
+                    omodelSub.HQCStd = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HQCStd"]);
+                    omodelSub.HUnit = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HUnit"]);
+                    omodelSub.HQCNote = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HQCNote"]);
+                    omodelSub.HResult = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HResult"]);
 
                     // Max, min and average are kept as strings exactly as stored, with no numeric
                     // parsing.
-                    omodel.HMax = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HMax"]);
-                    omodel.HMin = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HMin"]);
-                    omodel.HAvg = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HAvg"]);
-                    DetailColl.Add(omodel);
+                    omodelSub.HMax = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HMax"]);
+                    omodelSub.HMin = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HMin"]);
+                    omodelSub.HAvg = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HAvg"]);
+                    DetailColl.Add(omodelSub);
                 }
 
                 sReturn = "显示单据成功！";
@@ -192,9 +191,9 @@ namespace DAL
             try
             {
                 string sUserName = ClsPub.CurUserName;
-                string hdate1 = ClsPub.GetServerDate(-1);
+                string sCheckDate = ClsPub.GetServerDate(-1);
                 // Runs outside a transaction as a single statement.
-                oCn.RunProc(" Update " + MvarItemKey + " set HChecker='" + SqlText(sUserName) + "',HCheckDate='" + SqlText(hdate1) + "' Where HInterID=" + lngBillKey.ToString());
+                oCn.RunProc(" Update " + MvarItemKey + " set HChecker='" + SqlText(sUserName) + "',HCheckDate='" + SqlText(sCheckDate) + "' Where HInterID=" + lngBillKey.ToString());
                 sReturn = "";
                 return true;
             }

@@ -101,7 +101,7 @@ namespace DAL
 
                 // Lines are fetched by the same key as the header, so a header with no lines gives
                 // an empty DetailColl and still returns true.
-                DataSet dt =
+                DataSet dsSub =
                     oCn.RunProcReturn("Select * from Sb_EquipSparepartsBillSub Where HInterID=" +
                         lngBillKey.ToString(), "Sb_EquipSparepartsBillSub");
 
@@ -109,31 +109,31 @@ namespace DAL
                 // lines in place.
                 DetailColl.Clear();
                 Model.ClsSb_EquipSparepartsBillSub odet;
-                for (int i = 0; i < dt.Tables[0].Rows.Count; i++)
+                for (int i = 0; i < dsSub.Tables[0].Rows.Count; i++)
                 {
                     odet = new Model.ClsSb_EquipSparepartsBillSub();
-                    odet.HInterID = ClsPub.isLong(dt.Tables[0].Rows[i]["HInterID"]);
-                    odet.HEntryID = ClsPub.isLong(dt.Tables[0].Rows[i]["HEntryID"]);
-                    odet.HSourceInterID = ClsPub.isLong(dt.Tables[0].Rows[i]["HSourceInterID"]);
-                    odet.HSourceEntryID = ClsPub.isLong(dt.Tables[0].Rows[i]["HSourceEntryID"]);
-                    odet.HSourceBillType = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HSourceBillType"]);
-                    odet.HSourceBillNo = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HSourceBillNo"]);
-                    odet.HRelationQty = ClsPub.isDoule(dt.Tables[0].Rows[i]["HRelationQty"]);
-                    odet.HRelationMoney = ClsPub.isDoule(dt.Tables[0].Rows[i]["HRelationMoney"]);
-                    odet.HCloseMan = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HCloseMan"]);
-                    odet.HCloseType = ClsPub.isBool(dt.Tables[0].Rows[i]["HCloseType"]);
-                    odet.HEntryCloseDate = ClsPub.isDate(dt.Tables[0].Rows[i]["HEntryCloseDate"]);
-                    odet.HRemark = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HRemark"]);
+                    odet.HInterID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HInterID"]);
+                    odet.HEntryID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HEntryID"]);
+                    odet.HSourceInterID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HSourceInterID"]);
+                    odet.HSourceEntryID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HSourceEntryID"]);
+                    odet.HSourceBillType = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HSourceBillType"]);
+                    odet.HSourceBillNo = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HSourceBillNo"]);
+                    odet.HRelationQty = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HRelationQty"]);
+                    odet.HRelationMoney = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HRelationMoney"]);
+                    odet.HCloseMan = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HCloseMan"]);
+                    odet.HCloseType = ClsPub.isBool(dsSub.Tables[0].Rows[i]["HCloseType"]);
+                    odet.HEntryCloseDate = ClsPub.isDate(dsSub.Tables[0].Rows[i]["HEntryCloseDate"]);
+                    odet.HRemark = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HRemark"]);
 
-                    odet.HBillNo_bak = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HBillNo_bak"]);
-                    odet.HMaterID = ClsPub.isLong(dt.Tables[0].Rows[i]["HMaterID"]);
+                    odet.HBillNo_bak = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HBillNo_bak"]);
+                    odet.HMaterID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HMaterID"]);
                     // HQty is read as a whole number through isLong, unlike HRelationQty, which is
                     // read as a double.
-                    odet.HQty = ClsPub.isLong(dt.Tables[0].Rows[i]["HQty"]);
-                    odet.HPartAddr = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HPartAddr"]);
-                    odet.HSNFlag = ClsPub.isLong(dt.Tables[0].Rows[i]["HSNFlag"]);
-                    odet.HBeginDate = ClsPub.isDate(dt.Tables[0].Rows[i]["HBeginDate"]);
-                    odet.HEndDate = ClsPub.isDate(dt.Tables[0].Rows[i]["HEndDate"]);
+                    odet.HQty = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HQty"]);
+                    odet.HPartAddr = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HPartAddr"]);
+                    odet.HSNFlag = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HSNFlag"]);
+                    odet.HBeginDate = ClsPub.isDate(dsSub.Tables[0].Rows[i]["HBeginDate"]);
+                    odet.HEndDate = ClsPub.isDate(dsSub.Tables[0].Rows[i]["HEndDate"]);
 
                     DetailColl.Add(odet);
                 }

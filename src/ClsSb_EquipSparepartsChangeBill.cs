@@ -95,42 +95,42 @@ namespace DAL
 
                 // The same key selects the line items; zero lines is valid and still ends in
                 // success.
-                DataSet dt =
+                DataSet dsSub =
                     oCn.RunProcReturn("Select * from Sb_EquipSparepartsChangeBillSub Where HInterID=" +
                         lngBillKey.ToString(), "Sb_EquipSparepartsChangeBillSub");
 
                 // Cleared before refilling so lines from an earlier record do not remain mixed in.
                 DetailColl.Clear();
                 Model.ClsSb_EquipSparepartsChangeBillSub odet;
-                for (int i = 0; i < dt.Tables[0].Rows.Count; i++)
+                for (int i = 0; i < dsSub.Tables[0].Rows.Count; i++)
                 {
                     odet = new Model.ClsSb_EquipSparepartsChangeBillSub();
-                    odet.HInterID = ClsPub.isLong(dt.Tables[0].Rows[i]["HInterID"]);
-                    odet.HEntryID = ClsPub.isLong(dt.Tables[0].Rows[i]["HEntryID"]);
-                    odet.HSourceInterID = ClsPub.isLong(dt.Tables[0].Rows[i]["HSourceInterID"]);
-                    odet.HSourceEntryID = ClsPub.isLong(dt.Tables[0].Rows[i]["HSourceEntryID"]);
-                    odet.HSourceBillType = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HSourceBillType"]);
-                    odet.HSourceBillNo = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HSourceBillNo"]);
-                    odet.HRelationQty = ClsPub.isDoule(dt.Tables[0].Rows[i]["HRelationQty"]);
-                    odet.HRelationMoney = ClsPub.isDoule(dt.Tables[0].Rows[i]["HRelationMoney"]);
-                    odet.HCloseMan = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HCloseMan"]);
-                    odet.HCloseType = ClsPub.isBool(dt.Tables[0].Rows[i]["HCloseType"]);
-                    odet.HEntryCloseDate = ClsPub.isDate(dt.Tables[0].Rows[i]["HEntryCloseDate"]);
-                    odet.HRemark = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HRemark"]);
+                    odet.HInterID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HInterID"]);
+                    odet.HEntryID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HEntryID"]);
+                    odet.HSourceInterID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HSourceInterID"]);
+                    odet.HSourceEntryID = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HSourceEntryID"]);
+                    odet.HSourceBillType = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HSourceBillType"]);
+                    odet.HSourceBillNo = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HSourceBillNo"]);
+                    odet.HRelationQty = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HRelationQty"]);
+                    odet.HRelationMoney = ClsPub.isDoule(dsSub.Tables[0].Rows[i]["HRelationMoney"]);
+                    odet.HCloseMan = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HCloseMan"]);
+                    odet.HCloseType = ClsPub.isBool(dsSub.Tables[0].Rows[i]["HCloseType"]);
+                    odet.HEntryCloseDate = ClsPub.isDate(dsSub.Tables[0].Rows[i]["HEntryCloseDate"]);
+                    odet.HRemark = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HRemark"]);
 
-                    odet.HBillNo_bak = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HBillNo_bak"]);
+                    odet.HBillNo_bak = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HBillNo_bak"]);
                     // Each change line carries both the material before the change (HMaterID_Old)
                     // and the material after it (HMaterID_New), where the plain record has a
                     // single HMaterID.
-                    odet.HMaterID_Old = ClsPub.isLong(dt.Tables[0].Rows[i]["HMaterID_Old"]);
-                    odet.HMaterID_New = ClsPub.isLong(dt.Tables[0].Rows[i]["HMaterID_New"]);
+                    odet.HMaterID_Old = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HMaterID_Old"]);
+                    odet.HMaterID_New = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HMaterID_New"]);
                     // HQty is read as a whole number, while the relation quantity and money are
                     // read as doubles.
-                    odet.HQty = ClsPub.isLong(dt.Tables[0].Rows[i]["HQty"]);
-                    odet.HPartAddr = ClsPub.isStrNull(dt.Tables[0].Rows[i]["HPartAddr"]);
-                    odet.HSNFlag = ClsPub.isLong(dt.Tables[0].Rows[i]["HSNFlag"]);
-                    odet.HBeginDate = ClsPub.isDate(dt.Tables[0].Rows[i]["HBeginDate"]);
-                    odet.HEndDate = ClsPub.isDate(dt.Tables[0].Rows[i]["HEndDate"]);
+                    odet.HQty = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HQty"]);
+                    odet.HPartAddr = ClsPub.isStrNull(dsSub.Tables[0].Rows[i]["HPartAddr"]);
+                    odet.HSNFlag = ClsPub.isLong(dsSub.Tables[0].Rows[i]["HSNFlag"]);
+                    odet.HBeginDate = ClsPub.isDate(dsSub.Tables[0].Rows[i]["HBeginDate"]);
+                    odet.HEndDate = ClsPub.isDate(dsSub.Tables[0].Rows[i]["HEndDate"]);
 
                     DetailColl.Add(odet);
                 }

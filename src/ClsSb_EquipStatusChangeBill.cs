@@ -103,37 +103,35 @@ namespace DAL
                 DetailColl.Clear();
                 for (int i = 0; i < ods.Tables[0].Rows.Count; i++)
                 {
-                    // This local omodel hides the main model field inside the loop; assignments
-                    // here go to the line object only.
-                    ClsSb_EquipStatusChangeBillSub omodel = new ClsSb_EquipStatusChangeBillSub();
-                    omodel.HInterID = ClsPub.isLong(ods.Tables[0].Rows[i]["HInterID"]);
-                    omodel.HEntryID = ClsPub.isLong(ods.Tables[0].Rows[i]["HEntryID"]);
-                    omodel.HSourceInterID = ClsPub.isLong(ods.Tables[0].Rows[i]["HSourceInterID"]);
-                    omodel.HSourceEntryID = ClsPub.isLong(ods.Tables[0].Rows[i]["HSourceEntryID"]);
-                    omodel.HSourceBillType = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HSourceBillType"]);
-                    omodel.HSourceBillNo = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HSourceBillNo"]);
-                    omodel.HRelationQty = ClsPub.isDoule(ods.Tables[0].Rows[i]["HRelationQty"]);
-                    omodel.HRelationMoney = ClsPub.isDoule(ods.Tables[0].Rows[i]["HRelationMoney"]);
-                    omodel.HCloseMan = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HCloseMan"]);
-                    omodel.HCloseType = ClsPub.isBool(ods.Tables[0].Rows[i]["HCloseType"]);
-                    omodel.HEntryCloseDate = ClsPub.isDate(ods.Tables[0].Rows[i]["HEntryCloseDate"]);
-                    omodel.HRemark = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HRemark"]);
+                    ClsSb_EquipStatusChangeBillSub omodelSub = new ClsSb_EquipStatusChangeBillSub();
+                    omodelSub.HInterID = ClsPub.isLong(ods.Tables[0].Rows[i]["HInterID"]);
+                    omodelSub.HEntryID = ClsPub.isLong(ods.Tables[0].Rows[i]["HEntryID"]);
+                    omodelSub.HSourceInterID = ClsPub.isLong(ods.Tables[0].Rows[i]["HSourceInterID"]);
+                    omodelSub.HSourceEntryID = ClsPub.isLong(ods.Tables[0].Rows[i]["HSourceEntryID"]);
+                    omodelSub.HSourceBillType = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HSourceBillType"]);
+                    omodelSub.HSourceBillNo = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HSourceBillNo"]);
+                    omodelSub.HRelationQty = ClsPub.isDoule(ods.Tables[0].Rows[i]["HRelationQty"]);
+                    omodelSub.HRelationMoney = ClsPub.isDoule(ods.Tables[0].Rows[i]["HRelationMoney"]);
+                    omodelSub.HCloseMan = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HCloseMan"]);
+                    omodelSub.HCloseType = ClsPub.isBool(ods.Tables[0].Rows[i]["HCloseType"]);
+                    omodelSub.HEntryCloseDate = ClsPub.isDate(ods.Tables[0].Rows[i]["HEntryCloseDate"]);
+                    omodelSub.HRemark = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HRemark"]);
 
-                    omodel.HBillNo_bak = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HBillNo_bak"]);
-                    omodel.HEquipID = ClsPub.isLong(ods.Tables[0].Rows[i]["HEquipID"]);
-                    omodel.HUnitID = ClsPub.isLong(ods.Tables[0].Rows[i]["HUnitID"]);
+                    omodelSub.HBillNo_bak = ClsPub.isStrNull(ods.Tables[0].Rows[i]["HBillNo_bak"]);
+                    omodelSub.HEquipID = ClsPub.isLong(ods.Tables[0].Rows[i]["HEquipID"]);
+                    omodelSub.HUnitID = ClsPub.isLong(ods.Tables[0].Rows[i]["HUnitID"]);
                     // The required quantity is always reset to 0 on load and not taken from the
                     // table.
-                    omodel.HQtyMust = 0;
+                    omodelSub.HQtyMust = 0;
                     // HQty is read as a long, so any fractional part stored in the column is not
                     // kept.
-                    omodel.HQty = ClsPub.isLong(ods.Tables[0].Rows[i]["HQty"]);
+                    omodelSub.HQty = ClsPub.isLong(ods.Tables[0].Rows[i]["HQty"]);
 
-                    omodel.HStatusID_Old = ClsPub.isLong(ods.Tables[0].Rows[i]["HStatusID_Old"]);
-                    omodel.HStatusID_New = ClsPub.isLong(ods.Tables[0].Rows[i]["HStatusID_New"]);
+                    omodelSub.HStatusID_Old = ClsPub.isLong(ods.Tables[0].Rows[i]["HStatusID_Old"]);
+                    omodelSub.HStatusID_New = ClsPub.isLong(ods.Tables[0].Rows[i]["HStatusID_New"]);
                     // Lines are added in the order the database returns them, since the query has
                     // no ORDER BY.
-                    DetailColl.Add(omodel);
+                    DetailColl.Add(omodelSub);
                 }
                 sReturn = "显示单据成功！";
                 return true;
